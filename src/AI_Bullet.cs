@@ -68,6 +68,8 @@ public class AI_Bullet : AI_GameElement
 	protected Collider						colCollider;
 	protected bool							bPlayerShoot;
 	protected AI_Biped						scrptPlayer;
+	// Layer numbers of the layer table (hit zone and enemy are on AI_Enemy)
+	protected const int					L_PLAYER = 8, L_ENVIRONMENT = 10, L_GRENADE = 12, L_BULLET_PLAYER = 19, L_BULLET_ENEMY = 20;
 	//---------------------------------------------------------------------------------
 
 	//---------------------------------------------------------------------------------

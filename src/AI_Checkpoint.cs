@@ -36,8 +36,8 @@ public class AI_Checkpoint : AI_GameElement
 		{
 			scrptSound.CreateSoundInMap( goCurGameObject, sSoundCheckpoint, false, 0.7f);
 		}
-		// NONE means no idle effect, so goParticleIdle stays null.
-		if(eParticleIdle != LANROREX_Particle.eParticles.NONE)
+		// Empty means no idle effect, so goParticleIdle stays null.
+		if(eParticleIdle != LANROREX_Particle.eParticles.Empty)
 		{
 			goParticleIdle = lanrorexParticle.CreateParticle( eParticleIdle, trsfCurTransform.position);
 		}
@@ -74,7 +74,7 @@ public class AI_Checkpoint : AI_GameElement
 				// Requires the parent object to hold a LANROREX_CheckpointManager and the tagged player
 				// to have an AI_Biped.
 				gameObject.transform.parent.GetComponent<LANROREX_CheckpointManager>().SetCheckpoint( _other.transform, bFaceToFront);
-				if(eParticleTake != LANROREX_Particle.eParticles.NONE)
+				if(eParticleTake != LANROREX_Particle.eParticles.Empty)
 				{
 					lanrorexParticle.CreateParticle( eParticleTake, trsfCurTransform.position);
 				}

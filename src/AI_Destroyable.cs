@@ -102,9 +102,9 @@ public class AI_Destroyable : AI_GameElement
 		if(scrptSound != null)
 			scrptSound.PlayRandomSound(sSoundImpact);
 		
-		// NONE means no particle; the check avoids asking the particle system for an effect that
+		// Empty means no particle; the check avoids asking the particle system for an effect that
 		// does not exist.
-		if(eParticleImpact != LANROREX_Particle.eParticles.NONE)
+		if(eParticleImpact != LANROREX_Particle.eParticles.Empty)
 			lanrorexParticle.CreateParticle(eParticleImpact, _damagePosition);
 			
 		//Camera shake
@@ -139,7 +139,7 @@ public class AI_Destroyable : AI_GameElement
 		if(objectDestroyed != null)
 			objectDestroyed();
 			
-		if(eParticleDestroy != LANROREX_Particle.eParticles.NONE)
+		if(eParticleDestroy != LANROREX_Particle.eParticles.Empty)
 			lanrorexParticle.CreateParticle(eParticleDestroy, trsfCurrentTransform.position);
 		
 		if(scrptSound != null)

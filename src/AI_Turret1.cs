@@ -29,8 +29,8 @@ public class AI_Turret1 : AI_GameElement
 	
 	public AI_Weapon		scrptWeapon = null;
 	
-	public LANROREX_Particle.eParticles eParticuleDie = LANROREX_Particle.eParticles._NONE;
-	public LANROREX_Particle.eParticles eParticuleTakeDamage = LANROREX_Particle.eParticles._NONE;
+	public LANROREX_Particle.eParticles eParticuleDie = LANROREX_Particle.eParticles.Empty;
+	public LANROREX_Particle.eParticles eParticuleTakeDamage = LANROREX_Particle.eParticles.Empty;
 	
 	private int 			iLayerMask;
 	private int				iPlayerLayerMask;

@@ -12,8 +12,8 @@ public class LANROREX_ArmorManager : MonoBehaviour
     public List<GameObject> goArmor2;
     public List<GameObject> goArmor3;
 
-    public LANROREX_Particle.eParticles eParticleCreate  = LANROREX_Particle.eParticles._NONE;
-    public LANROREX_Particle.eParticles eParticleDestroy = LANROREX_Particle.eParticles._NONE;
+    public LANROREX_Particle.eParticles eParticleCreate  = LANROREX_Particle.eParticles.Empty;
+    public LANROREX_Particle.eParticles eParticleDestroy = LANROREX_Particle.eParticles.Empty;
     #endregion
 
     #region Private Variables
@@ -102,7 +102,7 @@ public class LANROREX_ArmorManager : MonoBehaviour
         {
             LANROREX_Particle.eParticles eType = _bCreate ? eParticleCreate : eParticleDestroy;
 
-            if(eType != LANROREX_Particle.eParticles._NONE)
+            if(eType != LANROREX_Particle.eParticles.Empty)
             {
                 scrptParticles.CreateParticle(eType, transform.position);
             }

@@ -16,14 +16,14 @@ public class LANROREX_CamTrigger : MonoBehaviour {
 		
 	/// <summary>
 	/// Any collider entering applies this trigger's camera offset, and leaving resets it; the main
-	/// camera must carry a CameraSideBase component.
+	/// camera must carry a LANROREX_CameraSideBase component.
 	/// </summary>
 	void OnTriggerEnter(Collider other) 
 	{		
 		Camera cam = Camera.main;
         LANROREX_CameraSideBase camBase = cam
             .GetComponent(
-            "CameraSideBase") as
+            "LANROREX_CameraSideBase") as
             LANROREX_CameraSideBase;
         camBase.setOffset(_camOffset);
 
@@ -38,7 +38,7 @@ public class LANROREX_CamTrigger : MonoBehaviour {
         Camera cam = Camera.main;
         LANROREX_CameraSideBase camBase = cam
             .GetComponent(
-            "CameraSideBase") as
+            "LANROREX_CameraSideBase") as
             LANROREX_CameraSideBase;	
         camBase.resetOffset();
     }

@@ -43,9 +43,6 @@ public class LANROREX_DataLevel : MonoBehaviour {
 	// Use this for initialization
 	private void Start () {
 	
-		// Every Start writes 0 under the "dev" profile for each level, using the same key format
-		// as SaveProgress.
-		ForceAllLevelsNotActive ();
 	}
 	
 	private void ForceAllLevelsActive() {

@@ -10,6 +10,7 @@ public class LANROREX_IATroopManager : MonoBehaviour
         foreach (AI_Ennemy ennemy in IAGroup)
         {
             ennemy.playerSpotted += new PlayerSpotted(PlayerSpotted);
+            ennemy.playerLost += new PlayerLost(PlayerLost);
 
             AI_Biped biped = ennemy.GetComponent<AI_Biped>();
             biped.bipedDead += new BipedDead(IADead);
@@ -42,7 +43,7 @@ public class LANROREX_IATroopManager : MonoBehaviour
 
     private void IADead(object sender)
     {
-        AI_Ennemy ennemy = sender as AI_Ennemy;
+        AI_Ennemy ennemy = ((AI_Biped)sender).GetComponent<AI_Ennemy>();
 
         IAGroup.Remove(ennemy);
     }

@@ -42,7 +42,7 @@ public class LANROREX_LicenceKey : LANROREX_GUIScreen
         guiLicenceKey = gameObject.GetComponent<GUI_LicenceKey>();
         guiAlert = gameObject.GetComponent<GUI_AlertBox>();
 
-        StateMethod = MenuInit;
+        StateMethod = StartBenchmark;
     }
 
     private void StartBenchmark()

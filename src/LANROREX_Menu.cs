@@ -48,7 +48,7 @@ public class LANROREX_Menu : LANROREX_GUIScreen
 		
 		// First state of the game logic state machine
 		// Init all main menu GUI variables
-		this.StateMethod = MenuInit;
+		this.StateMethod = StartBenchmark;
 	}
 	
 	private void StartBenchmark()
@@ -124,7 +124,7 @@ public class LANROREX_Menu : LANROREX_GUIScreen
 		
 		HideAllPanel();
 		isReady = true;
-		StateMethod = MenuEnter;
+		StateMethod = InternetConnectionTestEnter;
 	}
 	
 	private void MenuEnter()

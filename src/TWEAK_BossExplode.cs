@@ -63,7 +63,7 @@ public class TWEAK_BossExplode : MonoBehaviour {
 	protected void DoBlowUp()
 	{
 		// With no particle chosen, the sound is skipped too.
-		if (eParticleBossDeath != LANROREX_Particle.eParticles.NULL)
+		if (eParticleBossDeath != LANROREX_Particle.eParticles.Empty)
 		{
 			if (trsfExplodes.Length > 0)
 			{
@@ -80,7 +80,7 @@ public class TWEAK_BossExplode : MonoBehaviour {
 	
 	protected virtual void FinalBlowUp()
 	{
-		if (eParticleBossDeathFinal != LANROREX_Particle.eParticles.NULL)
+		if (eParticleBossDeathFinal != LANROREX_Particle.eParticles.Empty)
 		{
 			if (trsfExplodes.Length > 0)
 			{

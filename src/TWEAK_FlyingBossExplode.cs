@@ -53,10 +53,10 @@ public class TWEAK_FlyingBossExplode : TWEAK_BossExplode
 		else
 		{					
 		tweakBossEvent.StopFire();		
-		if ( eParticleExplosionBeforeDeath != LANROREX_Particle.eParticles.NO_PARTICLE )
+		if ( eParticleExplosionBeforeDeath != LANROREX_Particle.eParticles.Empty )
 			scrptParticle.CreateParticle( eParticleExplosionBeforeDeath , transform.position );	
 		
-		if ( eParticleSmokeOnBoss != LANROREX_Particle.eParticles.NO_PARTICLE )
+		if ( eParticleSmokeOnBoss != LANROREX_Particle.eParticles.Empty )
 		{
 			// The smoke is parented to the boss so it follows the boss's fall. It is destroyed in
 			// FinalBlowUp.

@@ -16,7 +16,7 @@ public class TWEAK_Sound : MonoBehaviour
 	/// A name ending in "RAND" registers the numbered variants prefix1, prefix2 and so on. In that
 	/// case null is returned.
 	/// </summary>
-	public AudioSource CreateSoundInMap( GameObject _goGameObject, string _sSoundName, bool _bIsLooping, float _fVolume )
+	public AudioSource CreateSoundInMap( GameObject _goGameObject, string _sSoundName, bool _bIsLooping = false, float _fVolume = 1 )
 	{
 		// Sound Random
 		if ( _sSoundName.Length > 4 && _sSoundName.Substring( _sSoundName.Length-4,4 ) == "RAND" )

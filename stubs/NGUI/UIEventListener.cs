@@ -1,0 +1,21 @@
+// Stand-in for NGUI's UIEventListener (the NGUI package is not here): the click delegate.
+using UnityEngine;
+
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+
+	public VoidDelegate onClick;
+
+	private void OnClick()
+	{
+		if (onClick != null) onClick(gameObject);
+	}
+
+	public static UIEventListener Get(GameObject go)
+	{
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		if (listener == null) listener = go.AddComponent<UIEventListener>();
+		return listener;
+	}
+}
