@@ -18,7 +18,7 @@ public static class Program
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 		{
-			string[] words = line.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+			string[] words = line.Trim().Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0 || words[0].StartsWith("#")) continue;
 			try
 			{
@@ -32,9 +32,11 @@ public static class Program
 		return 0;
 	}
 
+	/// <summary>Runs one command: its word, then the rest of the line.</summary>
 	static bool Run(string[] w)
 	{
 		string arg = w.Length > 1 ? w[1] : "";
+		string[] two = arg.Split(' ', 2);
 		switch (w[0])
 		{
 			case "wait":
@@ -65,16 +67,15 @@ public static class Program
 			case "stick":
 				UIJoystick stick = UnityEngine.Object.FindObjectOfType(typeof(UIJoystick)) as UIJoystick;
 				if (stick == null) throw new Exception("no joystick");
-				stick.position = new Vector2(float.Parse(arg, CultureInfo.InvariantCulture),
-					float.Parse(w[2], CultureInfo.InvariantCulture));
+				stick.position = new Vector2(float.Parse(two[0], CultureInfo.InvariantCulture),
+					float.Parse(two[1], CultureInfo.InvariantCulture));
 				Engine.RunFrame(FrameTime);
 				break;
 			case "type":
-				string[] p = (arg + (w.Length > 2 ? " " + w[2] : "")).Split(' ', 2);
-				GameObject field = Widget(p[0]);
+				GameObject field = Widget(two[0]);
 				UILabel label = field.GetComponentInChildren<UILabel>();
-				if (label == null) throw new Exception("no label in " + p[0]);
-				label.text = p.Length > 1 ? p[1] : "";
+				if (label == null) throw new Exception("no label in " + two[0]);
+				label.text = two.Length > 1 ? two[1] : "";
 				Engine.RunFrame(FrameTime);
 				break;
 			case "screen":

@@ -57,6 +57,7 @@ namespace UnityEngine
 		static bool settingUpScene;
 		static string pendingScene;
 		static float fixedAccumulator;
+		internal static int webRequestsInFlight;
 
 		/// <summary>The game's scene setup: builds the objects of the scene of that name.</summary>
 		public static Action<string> SceneSetup;
@@ -225,9 +226,13 @@ namespace UnityEngine
 				}
 		}
 
-		/// <summary>Runs one frame of the given length in seconds (real time; scaled by Time.timeScale).</summary>
+		/// <summary>
+		/// Runs one frame of the given length in seconds (real time; scaled by Time.timeScale). While a web
+		/// request is in flight a frame lasts its real time, as it would in the player.
+		/// </summary>
 		public static void RunFrame(float dt)
 		{
+			if (webRequestsInFlight > 0) System.Threading.Thread.Sleep((int)(dt * 1000f));
 			Time.Advance(dt);
 			CallStarts();
 			fixedAccumulator += Time.deltaTime;

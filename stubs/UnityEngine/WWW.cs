@@ -31,6 +31,7 @@ namespace UnityEngine
 
 		private async void Run(string url, WWWForm form)
 		{
+			System.Threading.Interlocked.Increment(ref Engine.webRequestsInFlight);
 			try
 			{
 				using (HttpRequestMessage request = new HttpRequestMessage(form == null ? HttpMethod.Get : HttpMethod.Post, url))
@@ -49,6 +50,7 @@ namespace UnityEngine
 			finally
 			{
 				done = true;
+				System.Threading.Interlocked.Decrement(ref Engine.webRequestsInFlight);
 			}
 		}
 	}
