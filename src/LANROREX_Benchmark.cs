@@ -234,7 +234,7 @@ public class LANROREX_Benchmark : MonoBehaviour
 					// interval ends the benchmark.
 					bMaxQualityReached = true;
 					
-					if(iQuality == iMinQuality)
+					if(iQuality <= iMinQuality)
 					{
 						EndBenchmark();
 					}
