@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// Part of a boss that bullets can destroy. It takes damage only while hitable (AI_Boss opens the
-/// main zones once the secondary ones are gone) and tells the boss once when its life is gone.
+/// main zones once the secondary ones are gone) and tells the boss once when its life is gone, then is
+/// destroyed.
 /// </summary>
 public class AI_HitableZone : AI_GameElement
 {
@@ -47,6 +48,7 @@ public class AI_HitableZone : AI_GameElement
 		{
 			bHitable = false;
 			scrptBoss.HittableZoneDestroyed(this);
+			CallBeforeDestroy();
 		}
 	}
 	//---------------------------------------------------------------------------------

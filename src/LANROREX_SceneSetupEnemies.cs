@@ -29,6 +29,7 @@ public static partial class LANROREX_SceneSetup
 			case ePool.BULLETLIGHTNING:
 			case ePool.BULLETLASER: return Bullet(sName, 1, 10f, false);
 			case ePool.BULLETFIREBIG: return Bullet(sName, 2, 8f, false);
+			case ePool.BULLETGREELASERBIG: return Bullet(sName, 1, 4f, false);
 			case ePool.BULLETROCKET: return Bullet(sName, 1, 8f, true);
 			default: return null;
 		}
@@ -70,7 +71,7 @@ public static partial class LANROREX_SceneSetup
 			// The camera's alarm brings a big one in from the background
 			GameObject goSecurityCamera = Shown("SecurityCamera", null, new Vector3(82f, 5f, 0f));
 			goSecurityCamera.layer = LayerMask.NameToLayer("Player");		// its detection sphere lets the player's bullets through
-			goSecurityCamera.transform.rotation = Quaternion.LookRotation(new Vector3(-1f, -1f, 0f));
+			goSecurityCamera.transform.rotation = Quaternion.LookRotation(new Vector3(-1f, -1f, 0f), Vector3.forward);	// sweeps around z
 			AI_SecurityCamera scrptCamera = goSecurityCamera.AddComponent<AI_SecurityCamera>();
 			scrptCamera.fTriggerRadius = 6f;
 			scrptCamera.fAngleDetection = 20f;
@@ -95,15 +96,15 @@ public static partial class LANROREX_SceneSetup
 	/// </summary>
 	static void BossLevel(string _sSceneName, LANROREX_VariableStore _store)
 	{
+		// The bosses' sounds join the level's sound table
+		List<AudioClip> lSounds = new List<AudioClip>(_store.scrptSound.acSounds);
+		foreach (string s in "boss_step,boss_land,boss_head,boss_jack_left,boss_jack_right,boss_jump,boss_death,boss_death_final,plane_takeoff,plane_flying,planepass".Split(','))
+			lSounds.Add(Sound(s, 1f));
+		_store.scrptSound.acSounds = lSounds.ToArray();
 		AI_Boss scrptBoss = _sSceneName == "Level2 - Boss" ? FlyingBosses() : WalkingBoss();
 
-		// The fight starts when the player enters the arena (on the Player layer, the player's bullets pass)
-		GameObject goEntry = Obj("ArenaEntry", null, new Vector3(10f, 2f, 0f));
-		goEntry.layer = LayerMask.NameToLayer("Player");
-		BoxCollider colEntry = goEntry.AddComponent<BoxCollider>();
-		colEntry.isTrigger = true;
-		colEntry.size = new Vector3(1f, 4f, 4f);
-		TWEAK_Trigger scrptEntry = goEntry.AddComponent<TWEAK_Trigger>();
+		// The fight starts when the player enters the arena
+		TWEAK_Trigger scrptEntry = Zone(Obj("ArenaEntry", null, new Vector3(10f, 2f, 0f)), new Vector3(1f, 4f, 4f)).AddComponent<TWEAK_Trigger>();
 		scrptEntry.bDestroyAfterActivation = true;
 		scrptEntry.triggerActivated = scrptBoss.StartBoss;
 		scrptEntry.triggerActivated += _store.scrptMusicManager.SetMusicBattle;
@@ -124,7 +125,8 @@ public static partial class LANROREX_SceneSetup
 		scrptEvent.sSoundsFootStep = new string[] { "boss_step" };
 		scrptEvent.sSoundLand = "boss_land";
 		scrptEvent.sSoundMoveHead = "boss_head";
-		scrptEvent.sSoundVerrinLeft = scrptEvent.sSoundVerrinRight = "boss_jack";
+		scrptEvent.sSoundVerrinLeft = "boss_jack_left";
+		scrptEvent.sSoundVerrinRight = "boss_jack_right";
 		scrptEvent.sSoundJump = "boss_jump";
 		scrptEvent.eParticleStep = scrptEvent.eParticleLand = LANROREX_Particle.eParticles.BossFootStep;
 		// Six launchers at the front, aiming down at the ground before the boss
@@ -157,7 +159,8 @@ public static partial class LANROREX_SceneSetup
 		scrptExplode.eParticleBossDeath = LANROREX_Particle.eParticles.BossExplosion;
 		scrptExplode.eParticleBossDeathFinal = LANROREX_Particle.eParticles.BossExplosionFinal;
 		scrptExplode.trsfExplodes = a_trsfLegs;
-		scrptExplode.sSoundBossDeath = scrptExplode.sSoundBossDeathFinal = "boss_explode";
+		scrptExplode.sSoundBossDeath = "boss_death";
+		scrptExplode.sSoundBossDeathFinal = "boss_death_final";
 
 		AI_Boss scrptBoss = goBoss.AddComponent<AI_Boss>();
 		scrptBoss.aiBossAnim = new AI_BossAnim[] { BossAnim(true, "intro", null), BossAnim(false, "walk", null),
@@ -177,24 +180,25 @@ public static partial class LANROREX_SceneSetup
 		BossClip(anim, "takeoff", 2f, "0.1 TakeOff, 1 LaunchStationnaryFlight");
 		BossClip(anim, "strafe", 3f, "0.1 Accelerate, 0.5 MainFire, 1.5 StopMainFire, 1.8 SecondFire, 2.6 StopSecondFire");
 		BossClip(anim, "dive", 3f, "0.5 PauseAnimation 0.5, 1 MainFire, 2 StopMainFire");
+		BossClip(anim, "dive2", 3f, "0.5 Accelerate, 1 SecondFire, 2 StopSecondFire");
 		BossClip(anim, "explode", 3f, "");
 		goBoss.AddComponent<TWEAK_Sound>();
 		TWEAK_Boss2_1Event scrptEvent1 = goBoss.AddComponent<TWEAK_Boss2_1Event>();
 		scrptEvent1.sSoundTakeOff = "plane_takeoff";
 		scrptEvent1.sSoundFlying = "plane_flying";
-		scrptEvent1.scrptWeapon1 = BossWeapon(trsfBoss, new Vector3(-1f, -0.4f, 0.5f), 60f, ePool.BULLETLASER);
-		scrptEvent1.scrptWeapon2 = BossWeapon(trsfBoss, new Vector3(-1f, -0.4f, -0.5f), 60f, ePool.BULLETLASER);
+		scrptEvent1.scrptWeapon1 = BossWeapon(trsfBoss, new Vector3(-1f, -0.4f, 0.5f), 60f, ePool.BULLETGREELASERBIG);
+		scrptEvent1.scrptWeapon2 = BossWeapon(trsfBoss, new Vector3(-1f, -0.4f, -0.5f), 60f, ePool.BULLETGREELASERBIG);
 		HitZone(trsfBoss, new Vector3(0f, 2.5f, 0f));
 		HitableZone(trsfBoss, "Cockpit", Vector3.zero, true);
 
 		GameObject goWingman2 = Shown("Boss2_2", trsfBoss, new Vector3(-6f, 0f, 0f));
 		anim = goWingman2.AddComponent<Animation>();
 		BossClip(anim, "strafe", 3f, "0.1 HedgehoppingStart, 0.3 FlySlowly, 0.5 StartWeapon1, 1.5 StopWeapon1, 1.7 LaunchStationnaryFlight, 1.8 PushEngine, 2 StartWeapon2, 2.6 StopWeapon2");
-		BossClip(anim, "dive", 3f, "0.5 DiveAttackFall, 1.8 DiveAttackRise, 2.8 FallDown, 2.9 Crash");
+		BossClip(anim, "dive2", 3f, "0.5 DiveAttackFall, 1.8 DiveAttackRise, 2.8 FallDown, 2.9 Crash");
 		goWingman2.AddComponent<TWEAK_Sound>();
 		TWEAK_Boss2_2Event scrptEvent2 = goWingman2.AddComponent<TWEAK_Boss2_2Event>();
-		scrptEvent2.scrptWeapon1 = BossWeapon(goWingman2.transform, new Vector3(-1f, -0.4f, 0.5f), 60f, ePool.BULLETLASER);
-		scrptEvent2.scrptWeapon2 = BossWeapon(goWingman2.transform, new Vector3(-1f, -0.4f, -0.5f), 60f, ePool.BULLETLASER);
+		scrptEvent2.scrptWeapon1 = BossWeapon(goWingman2.transform, new Vector3(-1f, -0.4f, 0.5f), 60f, ePool.BULLETGREELASERBIG);
+		scrptEvent2.scrptWeapon2 = BossWeapon(goWingman2.transform, new Vector3(-1f, -0.4f, -0.5f), 60f, ePool.BULLETGREELASERBIG);
 		HitableZone(goWingman2.transform, "Engine2", Vector3.zero, false);
 
 		GameObject goWingman3 = Shown("Boss2_3", trsfBoss, new Vector3(-12f, 0f, 0f));
@@ -205,8 +209,8 @@ public static partial class LANROREX_SceneSetup
 		TWEAK_Boss2_3Event scrptEvent3 = goWingman3.AddComponent<TWEAK_Boss2_3Event>();
 		scrptEvent3.sSoundTakeOff = "plane_takeoff";
 		scrptEvent3.sSoundFlying = "plane_flying";
-		scrptEvent3.scrptWeapon1 = BossWeapon(goWingman3.transform, new Vector3(-1f, -0.4f, 0.5f), 60f, ePool.BULLETLASER);
-		scrptEvent3.scrptWeapon2 = BossWeapon(goWingman3.transform, new Vector3(-1f, -0.4f, -0.5f), 60f, ePool.BULLETLASER);
+		scrptEvent3.scrptWeapon1 = BossWeapon(goWingman3.transform, new Vector3(-1f, -0.4f, 0.5f), 60f, ePool.BULLETGREELASERBIG);
+		scrptEvent3.scrptWeapon2 = BossWeapon(goWingman3.transform, new Vector3(-1f, -0.4f, -0.5f), 60f, ePool.BULLETGREELASERBIG);
 		HitableZone(goWingman3.transform, "Engine3", Vector3.zero, false);
 
 		TWEAK_FlyingBossExplode scrptExplode = goBoss.AddComponent<TWEAK_FlyingBossExplode>();
@@ -217,12 +221,13 @@ public static partial class LANROREX_SceneSetup
 		scrptExplode.eParticleBossDeathFinal = LANROREX_Particle.eParticles.BossExplosionFinal;
 		scrptExplode.eParticleSmokeOnBoss = LANROREX_Particle.eParticles.BossSmoke;
 		scrptExplode.trsfExplodes = new Transform[] { trsfBoss };
-		scrptExplode.sSoundBossDeath = scrptExplode.sSoundBossDeathFinal = "boss_explode";
+		scrptExplode.sSoundBossDeath = "boss_death";
+		scrptExplode.sSoundBossDeathFinal = "boss_death_final";
 
 		AI_Boss scrptBoss = goBoss.AddComponent<AI_Boss>();
 		scrptBoss.aiBossAnim = new AI_BossAnim[] { BossAnim(true, "takeoff", goWingman3.transform),
 			BossAnim(false, "strafe", goWingman2.transform), BossAnim(false, "dive", goWingman3.transform),
-			BossAnim(false, "dive", goWingman2.transform) };
+			BossAnim(false, "dive2", goWingman2.transform) };
 		return scrptBoss;
 	}
 
@@ -244,7 +249,6 @@ public static partial class LANROREX_SceneSetup
 	static T Enemy<T>(GameObject _go, float _fHeight, int _iLifes, ePool _eWeapon) where T : AI_Ennemy
 	{
 		Transform trsf = _go.transform;
-		trsf.rotation = Quaternion.Euler(0f, 90f, 0f);
 		_go.tag = "Troop";
 		_go.layer = AI_Enemy.L_ENEMY;
 		CharacterController cc = _go.AddComponent<CharacterController>();
@@ -278,11 +282,13 @@ public static partial class LANROREX_SceneSetup
 		scrptAI.trPointHoleCheck = Obj("HoleCheck", trsf, new Vector3(0f, 0.5f, 0.8f)).transform;
 		scrptAI.trPointCheckSide = Obj("SideCheck", trsf, new Vector3(0f, 1f, 0.5f)).transform;
 		scrptAI.trPointCheckPlayer = Obj("Eyes", trsf, new Vector3(0f, _fHeight * 0.8f, 0.3f)).transform;
-		scrptAI.fMinDistanceToPlayer = 8f;
+		scrptAI.fMinDistanceToPlayer = 10f;
 		scrptAI.fTimeBetweenRaycasts = 0.5f;
 		scrptAI.fMaxWalkingTime = scrptAI.fTimeStopped = 2f;
 		scrptAI.fTimeByBurst = scrptAI.fTimeBetweenBursts = 1f;
 		scrptAI.defaultWeapon = _eWeapon;
+		// Turned once its points are in place (new children keep their world rotation)
+		trsf.rotation = Quaternion.Euler(0f, 90f, 0f);
 		return scrptAI;
 	}
 
@@ -296,6 +302,7 @@ public static partial class LANROREX_SceneSetup
 		scrptWeapon.fFireRate = scrptWeapon.fFireRateEnemy = 0.3f;
 		scrptWeapon.eEnumBullets = new ePool[] { _eBullet };
 		scrptWeapon.trsfBulletPositions = new Transform[] { Obj("Muzzle", _go.transform, new Vector3(0f, 0f, 0.5f)).transform };
+		scrptWeapon.trsfBulletPositions[0].localRotation = Quaternion.identity;	// aims where the weapon aims
 		return scrptWeapon;
 	}
 

@@ -39,7 +39,7 @@ public class TWEAK_PlayerBoxActivator : MonoBehaviour
 			// does not use up the "once".
 			if ( PlayerEnter != null ) { iEnterCount++;PlayerEnter(); }
 		}
-		else
+		else if ( !bIsOnlyOnce )
 		{
 			if ( PlayerEnter != null ) { iEnterCount++;PlayerEnter(); }
 		}

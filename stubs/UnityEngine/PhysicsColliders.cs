@@ -46,13 +46,9 @@ namespace UnityEngine
 			for (Transform t = transform; t != null; t = t.parent) { Rigidbody rb = t.gameObject.GetComponent<Rigidbody>(); if (rb != null) return rb; }
 			return null;
 		}
-		/// <summary>True when a Rigidbody or a CharacterController (on this object or a parent) moves it.</summary>
-		internal bool Moves()
-		{
-			for (Transform t = transform; t != null; t = t.parent)
-				if (t.gameObject.GetComponent<Rigidbody>() != null || t.gameObject.GetComponent<CharacterController>() != null) return true;
-			return false;
-		}
+		/// <summary>True when a Rigidbody (on this object or a parent) moves it, or when it is a CharacterController:
+		/// as in Unity, the colliders under a controller, without a Rigidbody, are static.</summary>
+		internal bool Moves() { return Body() != null || this is CharacterController; }
 	}
 
 	public class BoxCollider : Collider
