@@ -382,7 +382,6 @@ namespace UnityEngine
 				{
 					if (f.IsInitOnly && !engineType) continue;
 					if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-					if (!engineType && f.IsNotSerialized) continue;
 					if (engineType && (f.Name == "coroutines" || f.Name == "invokes" || f.Name == "awoken" || f.Name == "started")) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), remap));
 				}
