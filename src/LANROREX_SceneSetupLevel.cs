@@ -125,7 +125,8 @@ public static partial class LANROREX_SceneSetup
 		scrptBiped.eParticleInvincible = LANROREX_Particle.eParticles.ParticleInvincible;
 		scrptBiped.iInvincibleTime = 2;
 		goPlayer.AddComponent<AI_PlayerController>();
-		goPlayer.AddComponent<LANROREX_HeroLifeHandler>();
+		// Three lives: the HUD starts at x2, the lives it counts (GUI_Game.setupLabel)
+		goPlayer.AddComponent<LANROREX_HeroLifeHandler>().iRemainingLifes = 3;
 		LANROREX_ArmorManager scrptArmor = goPlayer.AddComponent<LANROREX_ArmorManager>();
 		scrptArmor.goArmor1 = new List<GameObject> { Shown("Armor1", trsf, new Vector3(0f, 1.2f, 0f)) };
 		scrptArmor.goArmor2 = new List<GameObject> { Shown("Armor2", trsf, new Vector3(0f, 1.5f, 0f)) };
