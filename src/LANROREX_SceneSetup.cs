@@ -23,6 +23,8 @@ public static partial class LANROREX_SceneSetup
 			case "LevelMainMenu": MainMenu(); break;
 			case "LevelLicenceKey": LicenceKey(); break;
 			case "levelLoader": Loader(); break;
+			// A developer's scene of its own: it wipes every saved preference when it starts
+			case "ResetPrefs": Obj("ResetPrefs", null).AddComponent<TWEAK_ResetPrefs>(); break;
 			default:
 				if (Array.IndexOf(LevelNames, _sSceneName) >= 0)
 					Level(_sSceneName);

@@ -116,4 +116,13 @@ public class MenuTests
 		Play.Wait(0.2f);
 		Assert.Equal("LevelLogos", Application.loadedLevelName);
 	}
+
+	[Fact]
+	public void ResetPrefsSceneWipesTheSavedPreferences()
+	{
+		Play.Start("ResetPrefs");
+		PlayerPrefs.SetInt("devLevelLevel1", 1);
+		Play.Wait(Play.Frame);
+		Assert.False(PlayerPrefs.HasKey("devLevelLevel1"));
+	}
 }
