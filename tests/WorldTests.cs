@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -140,5 +141,77 @@ public class WorldTests
 		Fight.RunTo(64f);
 		Play.Wait(0.4f);
 		Assert.False(Open("DoorAuto"), "the automatic door stays open");
+	}
+
+	[Fact]
+	public void MovingCutDriftsTheCamera()
+	{
+		Fight.Begin("Level1");
+		Fight.Put(107f);
+		Transform trsfCamera = Camera.main.transform;
+		Play.Stick(1f, 0f);
+		Assert.True(Play.Until(() => trsfCamera.position.y == 20f, 2f), "no cut");
+		Play.Stick(0f, 0f);
+		float fX = trsfCamera.position.x;
+		Play.Wait(0.75f);
+		// 6 over the cut's 1.5 seconds
+		Assert.InRange(trsfCamera.position.x - fX, 2.8f, 3.2f);
+	}
+
+	[Fact]
+	public void FollowingCutFollowsItsTargetWithItsOffsets_ThenGivesThePlayerBack()
+	{
+		Fight.Begin("Level1");
+		Fight.Put(123f);
+		Transform trsfCamera = Camera.main.transform;
+		Play.Stick(1f, 0f);
+		// the target at x 145, seen from 10 back, then from 16 back after a second
+		Assert.True(Play.Until(() => trsfCamera.position.x > 144.5f && trsfCamera.position.z > -10.5f, 2f), "the camera does not follow the target");
+		Assert.True(Play.Until(() => trsfCamera.position.z < -15.5f, 1.5f), "the offset does not change");
+		Assert.True(Play.Until(() => Fight.Player.transform.position.x > 126f, 1.5f), "the player is not given back");
+		Assert.InRange(trsfCamera.position.x, 124f, 128f);
+	}
+
+	[Fact]
+	public void OffsetActivatorTakesTheCameraFurther_TheBackZoneBringsItNear()
+	{
+		Fight.Begin("Level1");
+		Fight.Put(128f);
+		Transform trsfCamera = Camera.main.transform;
+		Fight.RunTo(131f);
+		Play.Wait(1f);
+		Assert.InRange(trsfCamera.position.z, -16.1f, -15.5f);
+		Fight.RunTo(139f);
+		Play.Wait(2f);
+		Assert.InRange(trsfCamera.position.z, -12.6f, -12f);
+	}
+
+	[Fact]
+	public void LiftCarriesThePlayerUp_LeavingItUnparentsHim()
+	{
+		Fight.Begin("Level1_2");
+		Transform trsfPlayer = Fight.Player.transform;
+		Fight.Put(27f);
+		Fight.RunTo(29f);
+		Assert.True(Play.Until(() => trsfPlayer.position.y > 4.8f, 4f), "the lift does not carry him up");
+		Assert.NotNull(trsfPlayer.parent);
+		Fight.RunTo(33f);
+		Assert.Null(trsfPlayer.parent);
+	}
+
+	[Fact]
+	public void SmokePuffsComeGrowAndGo()
+	{
+		Fight.Begin("Level1_2");
+		Func<GameObject[]> puffs = () => Engine.SceneObjects().Where(g => g.activeInHierarchy && g.name.StartsWith("SmokePuff")).ToArray();
+		// one every 0.4 s, each living 2 s
+		Assert.InRange(puffs().Length, 4, 6);
+		GameObject goPuff = puffs().OrderBy(g => g.transform.localScale.x).First();
+		float fScale = goPuff.transform.localScale.x;
+		Assert.InRange(fScale, 0.2f, 0.4f);
+		Play.Wait(1f);
+		Assert.Equal(fScale + 0.5f, goPuff.transform.localScale.x, 2);
+		Assert.True(Play.Until(() => goPuff == null, 1.5f), "the puff stays");
+		Assert.InRange(puffs().Length, 4, 6);
 	}
 }
