@@ -96,7 +96,7 @@ namespace UnityEngine
 		public static void LoadScene(string sceneName)
 		{
 			foreach (GameObject go in all.ToArray())
-				if (!go.destroyed && !go.transform.root.gameObject.keptOnLoad) DestroyNow(go);
+				if (!go.destroyed) DestroyNow(go);
 			all.RemoveAll(g => g.destroyed);
 			Application.loadedLevelName = sceneName;
 			settingUpScene = true;
@@ -249,7 +249,6 @@ namespace UnityEngine
 			Call("Update", true);
 			foreach (MonoBehaviour mb in Live<MonoBehaviour>().ToArray())
 			{
-				RunInvokes(mb);
 				foreach (Coroutine co in mb.coroutines.ToArray()) if (!co.done && Ready(co)) Step(co);
 				mb.coroutines.RemoveAll(c => c.done);
 			}
@@ -272,16 +271,6 @@ namespace UnityEngine
 				toDestroy.Clear();
 				LoadScene(s);
 			}
-		}
-
-		static void RunInvokes(MonoBehaviour mb)
-		{
-			foreach (KeyValuePair<string, float> inv in mb.invokes.ToArray())
-				if (inv.Value <= Time.time && !mb.destroyed)
-				{
-					mb.invokes.Remove(inv);
-					Messages.Send(mb, inv.Key, null, false);
-				}
 		}
 
 		static bool Ready(Coroutine co)
@@ -326,7 +315,6 @@ namespace UnityEngine
 			Dictionary<object, object> map = new Dictionary<object, object>();
 			GameObject copy = CopyTree(src, null, map);
 			copy.name = src.name + "(Clone)";
-			copy.keptOnLoad = false;
 			copy.transform.localPosition = position ?? src.transform.position;
 			copy.transform.localRotation = rotation ?? src.transform.rotation;
 			copy.transform.localScale = src.transform.localScale;
@@ -382,7 +370,7 @@ namespace UnityEngine
 				{
 					if (f.IsInitOnly && !engineType) continue;
 					if (!engineType && !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-					if (engineType && (f.Name == "coroutines" || f.Name == "invokes" || f.Name == "awoken" || f.Name == "started")) continue;
+					if (engineType && (f.Name == "coroutines" || f.Name == "awoken" || f.Name == "started")) continue;
 					f.SetValue(to, CopyValue(f.GetValue(from), remap));
 				}
 			}

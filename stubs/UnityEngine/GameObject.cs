@@ -12,7 +12,6 @@ namespace UnityEngine
 		internal readonly List<Component> components = new List<Component>();
 		internal bool activeFlag = true;
 		internal bool heldByProject;   // a prefab or view the project holds: out of the scene until instantiated
-		internal bool keptOnLoad;
 		Transform trsf;
 
 		public string tag = "Untagged";
@@ -94,10 +93,6 @@ namespace UnityEngine
 		{
 			return components.Where(c => !c.destroyed && c is T).Select(c => c as T).ToArray();
 		}
-		public Component[] GetComponents(Type type)
-		{
-			return components.Where(c => !c.destroyed && type.IsInstanceOfType(c)).ToArray();
-		}
 
 		internal IEnumerable<GameObject> SelfAndDescendants()
 		{
@@ -138,13 +133,7 @@ namespace UnityEngine
 				if (go.activeInHierarchy) go.SendMessage(methodName, value, SendMessageOptions.DontRequireReceiver);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
 
-		public static GameObject Find(string name)
-		{
-			return Engine.SceneObjects().FirstOrDefault(go => go.activeInHierarchy && go.name == name);
-		}
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
 		public static GameObject FindGameObjectWithTag(string tag)
 		{
 			return Engine.SceneObjects().FirstOrDefault(go => go.activeInHierarchy && go.tag == tag);

@@ -52,7 +52,6 @@ namespace UnityEngine
 	{
 		public static string loadedLevelName { get; internal set; } = "";
 		public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
-		public static bool isEditor { get { return false; } }
 		public static void LoadLevel(string name) { Engine.RequestScene(name); }
 		public static AsyncOperation LoadLevelAsync(string name) { Engine.RequestScene(name); return new AsyncOperation(); }
 		public static void Quit() { Engine.QuitRequested = true; }
@@ -98,7 +97,6 @@ namespace UnityEngine
 			File.WriteAllText(FilePath, JsonSerializer.Serialize(Values));
 		}
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 		public static void SetInt(string key, int value) { Set(key, "i:" + value.ToString(CultureInfo.InvariantCulture)); }
 		public static void SetFloat(string key, float value) { Set(key, "f:" + value.ToString("R", CultureInfo.InvariantCulture)); }
@@ -142,9 +140,7 @@ namespace UnityEngine
 		public static Vector3 mousePosition { get; internal set; }
 		public static int touchCount { get { return 0; } }
 		public static Touch GetTouch(int index) { throw new ArgumentException("Index out of bounds."); }
-		public static bool GetKey(KeyCode k) { return held.Contains(k); }
 		public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
-		public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
 		public static bool GetMouseButton(int b) { return held.Contains(KeyCode.Mouse0 + b); }
 		public static bool GetMouseButtonDown(int b) { return down.Contains(KeyCode.Mouse0 + b); }
 		public static bool GetMouseButtonUp(int b) { return up.Contains(KeyCode.Mouse0 + b); }
@@ -231,7 +227,6 @@ namespace UnityEngine
 		}
 		static long Key(int a, int b) { return ((long)a << 32) | (uint)b; }
 		public static int NameToLayer(string layerName) { Load(); int l; return layers.TryGetValue(layerName, out l) ? l : -1; }
-		public static string LayerToName(int layer) { Load(); return layers.FirstOrDefault(kv => kv.Value == layer).Key ?? ""; }
 		/// <summary>True when the layer table says these two layers don't collide.</summary>
 		internal static bool IgnoresCollision(int a, int b) { Load(); return ignored.Contains(Key(a, b)); }
 	}
