@@ -1,10 +1,7 @@
 // Stand-in for Unity's Object (the engine is not here): names, destroyed-equals-null, Destroy at the end of the
 // frame, Instantiate as a live copy with its inner references remapped, FindObjectsOfType.
 using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.Linq;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -44,8 +41,13 @@ namespace UnityEngine
 				if (type.IsAssignableFrom(typeof(GameObject))) found.Add(go);
 				foreach (Component c in go.components) if (type.IsInstanceOfType(c)) found.Add(c);
 			}
+			return TypedArray(type, found);
+		}
+		/// <summary>An array of the asked type, as Unity returns, so that `as T[]` works.</summary>
+		internal static Object[] TypedArray(Type type, List<Object> found)
+		{
 			Object[] result = (Object[])Array.CreateInstance(type, found.Count);
-			for (int i = 0; i < found.Count; i++) result[i] = found[i];
+			found.CopyTo(result);
 			return result;
 		}
 		public static Object FindObjectOfType(Type type)

@@ -190,9 +190,7 @@ namespace UnityEngine
 			List<Object> found = new List<Object>();
 			foreach (GameObject go in Engine.AllObjects())
 				foreach (Component c in go.components) if (!c.destroyed && type.IsInstanceOfType(c)) found.Add(c);
-			Object[] result = (Object[])Array.CreateInstance(type, found.Count);
-			for (int i = 0; i < found.Count; i++) result[i] = found[i];
-			return result;
+			return Object.TypedArray(type, found);
 		}
 	}
 
