@@ -499,6 +499,7 @@ public class AI_Ennemy : AI_BipedController
         if (!bHasSpottedPlayer)
         {
             v3LastPositionSeen = Vector3.zero;
+            fCurrentTimeStopped = 0.0f;
             StateMethod = EnterForsake;
         }
     }

@@ -338,7 +338,7 @@ public class LANROREX_Game : LANROREX_GUIScreen
 
     public void OnPause(object sender)
     {
-        if (StateMethod != GameoverUpdate)
+        if (StateMethod != GameoverUpdate && StateMethod != GameoverEnter)
         {
             StateMethod = PauseEnter;
         }

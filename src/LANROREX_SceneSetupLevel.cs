@@ -30,9 +30,10 @@ public static partial class LANROREX_SceneSetup
 		store.scrptGame = goGame.AddComponent<LANROREX_Game>();
 		AddGameScreens(goGame);
 		store.scrptInput = Obj("Input", null).AddComponent<LANROREX_Input>();
-		// Leaving the end screen ends the level (a boss ends it without the end trigger)
+		// Leaving the end screen ends the level (a boss ends it without the end trigger): its kills join the saved count
 		GUI_EndLevel scrptEndLevel = goGame.GetComponent<GUI_EndLevel>();
-		ButtonHandler dlgLevelEnded = _sender => { store.scrptDataManager.CheckAchievements(); store.scrptDataManager.SaveAllDatas(); };
+		ButtonHandler dlgLevelEnded = _sender => { store.scrptLocalSaving.AddProgressToData("EnemiesKilled", store.scrptStat.GetEnemiesKilledNumber());
+			store.scrptDataManager.CheckAchievements(); store.scrptDataManager.SaveAllDatas(); };
 		scrptEndLevel.evtBtnNextLevel += dlgLevelEnded;
 		scrptEndLevel.evtBtnRetry += dlgLevelEnded;
 		scrptEndLevel.evtBtnMenu += dlgLevelEnded;

@@ -162,6 +162,16 @@ public class EnemyTests
 		Assert.True(Play.Until(() => Fight.Shots().Count > 0, 3f), "the troop does not shoot");
 		Fight.Put(25f);
 		Assert.False(Play.Until(() => near.transform.position.x < 55f, 3f), "the near one searches on alone");
+
+		// Called on past a patrol stop, then called off away from its post: it waits there, then walks back
+		Fight.Begin("Level1");
+		near = Play.Get<LANROREX_IATroopManager>().IAGroup[0];
+		Fight.Put(25f);
+		Play.Wait(2.5f);
+		near.PlayerSpotted(new Vector3(40f, 0f, 0f));
+		Assert.True(Play.Until(() => near.transform.position.x < 52f, 3f), "the called one does not come");
+		near.PlayerLost();
+		Assert.True(Play.Until(() => near.transform.position.x > 54f, 5f), "the called-off one stays");
 	}
 
 	[Fact]

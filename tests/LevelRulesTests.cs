@@ -66,7 +66,7 @@ public class LevelRulesTests
 	}
 
 	[Fact]
-	public void ALossPastTheLastLifeEndsTheGameWithoutRespawn()
+	public void ALossPastTheLastLifeEndsTheGameWithoutRespawn_NoPauseBeforeItsScreen()
 	{
 		PlayerTests.Level("Level1");
 		LANROREX_RespawnManager respawn = Player.GetComponent<LANROREX_RespawnManager>();
@@ -76,6 +76,10 @@ public class LevelRulesTests
 		respawn.LoseLife(5);
 		Assert.Equal(0, respawn.iRemainingLives);
 		Assert.Equal(new[] { 0, 1 }, new[] { iRespawns, iGameOvers });
+		// no pause in the second before the game-over screen
+		Play.Wait(0.5f);
+		Play.Click("btnPause");
+		Assert.Null(Play.Find("btnResume"));
 		Assert.True(Play.Until(() => Play.Find("lblGameOver") != null, 1.5f));
 	}
 

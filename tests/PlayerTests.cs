@@ -236,7 +236,8 @@ public class PlayerTests
 		Assert.True(Play.Until(() => Play.Find("Secret1") == null, 1f));
 		Play.Hold("btnAction", false);
 		Play.Wait(1f);
-		// past the enemies, up the step into the end
+		// the big one killed, the others passed, up the step into the end
+		Play.Find("Big").GetComponent<LANROREX_BipedLifeHandler>().LoseLife(6);
 		Player.transform.position = new Vector3(140f, 0.05f, 0f);
 		Play.Stick(1f, 0f);
 		Play.Wait(0.8f);
@@ -245,12 +246,13 @@ public class PlayerTests
 		int iSeconds = (int)(Time.time - fStart);
 		Assert.Matches("^00:[0-9][0-9]$", Play.Label("lblDynaTIME"));
 		Assert.InRange(int.Parse(Play.Label("lblDynaTIME").Substring(3)), iSeconds - 1, iSeconds);
-		Assert.Equal("0", Play.Label("lblDynaKILL"));
+		Assert.Equal("1", Play.Label("lblDynaKILL"));
 		Assert.Equal("1/1", Play.Label("lblDynaSecret"));
 		Assert.Equal(0f, Time.timeScale);
 		Assert.Equal(1, PlayerPrefs.GetInt("devLevelLevel1"));
 
 		Play.Click("btnNext");
+		Assert.Equal(1f, PlayerPrefs.GetFloat("DataEnemiesKilled"));
 		Assert.Equal("levelLoader", Application.loadedLevelName);
 		Assert.True(Play.Until(() => Application.loadedLevelName == "Level1_2", 2f));
 		Assert.True(Play.Get<LANROREX_DataSecret>().isAcquired("Secret1"));	// saved, loaded with the next level
