@@ -170,7 +170,8 @@ public static partial class LANROREX_SceneSetup
 
 	/// <summary>
 	/// Three planes flying low: the leader (TWEAK_Boss2_1Event) holds the AI_Boss, its two wingmen
-	/// (TWEAK_Boss2_2Event, TWEAK_Boss2_3Event) play their own clips of the same names alongside it.
+	/// (TWEAK_Boss2_2Event, TWEAK_Boss2_3Event) play their own clips of the same names alongside it. Their guns,
+	/// under them, fire level just above the ground, below the zones of the planes ahead, at the player's feet.
 	/// </summary>
 	static AI_Boss FlyingBosses()
 	{
@@ -186,8 +187,8 @@ public static partial class LANROREX_SceneSetup
 		TWEAK_Boss2_1Event scrptEvent1 = goBoss.AddComponent<TWEAK_Boss2_1Event>();
 		scrptEvent1.sSoundTakeOff = "plane_takeoff";
 		scrptEvent1.sSoundFlying = "plane_flying";
-		scrptEvent1.scrptWeapon1 = BossWeapon(trsfBoss, new Vector3(-1f, -0.4f, 0.5f), 60f, ePool.BULLETGREELASERBIG);
-		scrptEvent1.scrptWeapon2 = BossWeapon(trsfBoss, new Vector3(-1f, -0.4f, -0.5f), 60f, ePool.BULLETGREELASERBIG);
+		scrptEvent1.scrptWeapon1 = BossWeapon(trsfBoss, new Vector3(-1f, -1f, 0.5f), 0f, ePool.BULLETGREELASERBIG);
+		scrptEvent1.scrptWeapon2 = BossWeapon(trsfBoss, new Vector3(-1f, -1f, -0.5f), 0f, ePool.BULLETGREELASERBIG);
 		HitZone(trsfBoss, new Vector3(0f, 2.5f, 0f));
 		HitableZone(trsfBoss, "Cockpit", Vector3.zero, true);
 
@@ -197,8 +198,8 @@ public static partial class LANROREX_SceneSetup
 		BossClip(anim, "dive2", 3f, "0.5 DiveAttackFall, 1.8 DiveAttackRise, 2.8 FallDown, 2.9 Crash");
 		goWingman2.AddComponent<TWEAK_Sound>();
 		TWEAK_Boss2_2Event scrptEvent2 = goWingman2.AddComponent<TWEAK_Boss2_2Event>();
-		scrptEvent2.scrptWeapon1 = BossWeapon(goWingman2.transform, new Vector3(-1f, -0.4f, 0.5f), 60f, ePool.BULLETGREELASERBIG);
-		scrptEvent2.scrptWeapon2 = BossWeapon(goWingman2.transform, new Vector3(-1f, -0.4f, -0.5f), 60f, ePool.BULLETGREELASERBIG);
+		scrptEvent2.scrptWeapon1 = BossWeapon(goWingman2.transform, new Vector3(-1f, -1f, 0.5f), 0f, ePool.BULLETGREELASERBIG);
+		scrptEvent2.scrptWeapon2 = BossWeapon(goWingman2.transform, new Vector3(-1f, -1f, -0.5f), 0f, ePool.BULLETGREELASERBIG);
 		HitableZone(goWingman2.transform, "Engine2", Vector3.zero, false);
 
 		GameObject goWingman3 = Shown("Boss2_3", trsfBoss, new Vector3(-12f, 0f, 0f));
@@ -209,8 +210,8 @@ public static partial class LANROREX_SceneSetup
 		TWEAK_Boss2_3Event scrptEvent3 = goWingman3.AddComponent<TWEAK_Boss2_3Event>();
 		scrptEvent3.sSoundTakeOff = "plane_takeoff";
 		scrptEvent3.sSoundFlying = "plane_flying";
-		scrptEvent3.scrptWeapon1 = BossWeapon(goWingman3.transform, new Vector3(-1f, -0.4f, 0.5f), 60f, ePool.BULLETGREELASERBIG);
-		scrptEvent3.scrptWeapon2 = BossWeapon(goWingman3.transform, new Vector3(-1f, -0.4f, -0.5f), 60f, ePool.BULLETGREELASERBIG);
+		scrptEvent3.scrptWeapon1 = BossWeapon(goWingman3.transform, new Vector3(-1f, -1f, 0.5f), 0f, ePool.BULLETGREELASERBIG);
+		scrptEvent3.scrptWeapon2 = BossWeapon(goWingman3.transform, new Vector3(-1f, -1f, -0.5f), 0f, ePool.BULLETGREELASERBIG);
 		HitableZone(goWingman3.transform, "Engine3", Vector3.zero, false);
 
 		TWEAK_FlyingBossExplode scrptExplode = goBoss.AddComponent<TWEAK_FlyingBossExplode>();
@@ -331,10 +332,17 @@ public static partial class LANROREX_SceneSetup
 		return scrptBullet;
 	}
 
-	/// <summary>A turret hanging from above, its gun pointing down its -up axis, which it turns to the target.</summary>
+	/// <summary>
+	/// A turret hanging from above: a body the player's bullets hit, and a rotating part with its gun pointing down
+	/// its -up axis, which it turns to the target (on the Player layer, as the security camera: its detection sphere,
+	/// added there, lets the player's bullets through).
+	/// </summary>
 	static AI_Turret1 Turret(GameObject _go)
 	{
 		_go.layer = AI_Enemy.L_ENEMY;
+		BoxCollider colBody = _go.AddComponent<BoxCollider>();
+		colBody.size = new Vector3(1f, 2f, 1f);
+		colBody.center = new Vector3(0f, -0.5f, 0f);	// down to the gun, where a jumping player's shots reach
 		_go.AddComponent<TWEAK_Sound>();
 		_go.AddComponent<LANROREX_LifeHandler>().iRemainingLifes = 3;
 		AI_Turret1 scrptTurret = _go.AddComponent<AI_Turret1>();
@@ -342,7 +350,9 @@ public static partial class LANROREX_SceneSetup
 		scrptTurret.fLookAtSpeed = 4f;
 		scrptTurret.fSpotTime = 0.5f;
 		scrptTurret.sSoundDie = scrptTurret.sSoundHit = "";
-		GameObject goGun = Obj("Gun", _go.transform, new Vector3(0f, -0.5f, 0f));
+		scrptTurret.trsfPlacer = Obj("Placer", _go.transform).transform;
+		scrptTurret.trsfPlacer.gameObject.layer = LayerMask.NameToLayer("Player");
+		GameObject goGun = Obj("Gun", scrptTurret.trsfPlacer, new Vector3(0f, -0.5f, 0f));
 		goGun.transform.localRotation = Quaternion.Euler(90f, 0f, 0f);
 		scrptTurret.scrptWeapon = Weapon(goGun, 0, ePool.BULLETLASER);
 		return scrptTurret;

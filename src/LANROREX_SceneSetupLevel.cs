@@ -162,8 +162,8 @@ public static partial class LANROREX_SceneSetup
 		col.isTrigger = true;
 		col.radius = 1.2f;
 		goSphere.AddComponent<TWEAK_PlayerSphereDetection>().aiPlayer = scrptBiped;
-		// What enemy shots hurt: wider than the body, which they meet without harm, so they meet it first (the
-		// muzzle, 1 ahead, is clear of it)
+		// What enemy shots hurt (they pass through the Player layer, the body and the zones): wider than the body
+		// (the muzzle, 1 ahead, is clear of it)
 		GameObject goHitZone = Obj("HitZone", trsf, new Vector3(0f, 0.9f, 0f));
 		goHitZone.layer = AI_Enemy.L_HITZONE;
 		BoxCollider colHit = goHitZone.AddComponent<BoxCollider>();

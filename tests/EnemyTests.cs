@@ -127,7 +127,20 @@ public class EnemyTests
 		Fight.Begin("Level1_2");
 		Fight.Put(66f);
 		Assert.True(Play.Until(() => Fight.Shots("BULLETLASER").Count > 0, 3f), "the turret does not fire");
+		// shots along the ground pass under it, through its detection sphere; shots from a jump hit its body
+		Fight.Put(60f);
 		Fight.Shoot(3);
+		Assert.True(Play.Find("Turret").GetComponent<Renderer>().enabled, "shots under the turret destroy it");
+		Fight.Put(63f);
+		for (int i = 0; i < 3; i++)
+		{
+			Play.Hold("btnAction", true);
+			Play.Wait(0.5f);
+			Play.Hold("btnAction", false);
+			Play.Wait(0.2f);
+			Fight.Shoot(1);
+			Play.Wait(1f);
+		}
 		Assert.False(Play.Find("Turret").GetComponent<Renderer>().enabled);
 		Assert.True(Play.Until(() => Play.Find("Turret") == null, 2.5f), "the turret stays");
 	}
@@ -186,7 +199,7 @@ public class EnemyTests
 		Fight.Put(20f);
 		Assert.True(Play.Until(() => Fight.Shots("BULLETROCKET").Count > 0, 10f), "the boss fires no rocket");
 
-		Fight.Break("PodFront", 20f, 5);
+		Fight.Break("PodFront", 20f, 6);	// a rocket's hit may cost a shot
 		Fight.Break("PodBack", 25f, 5);
 		Fight.Break("Core", 30f, 8);
 		Assert.True(Play.Until(() => Play.Find("btnNext") != null, 8f), "no end screen");
@@ -199,19 +212,28 @@ public class EnemyTests
 		Fight.EnterArena("Level2 - Boss");
 		GameObject goLeader = Play.Find("Boss2_1");
 		AudioSource asFlying = goLeader.GetComponents<AudioSource>().Single(a => a.clip.name == "plane_flying");
-		Fight.Put(14f);
-		// each plane's guns, 1 before it: the leader's at 31, the wingmen's at 25 and 19
+		// seen from behind them: each plane's guns, 1 before it, fire left (the leader's at 31, the wingmen's at 25
+		// and 19), along the ground, and the shots reach a player before the planes
+		Fight.Put(36f);
 		HashSet<int> planes = new HashSet<int>();
+		HashSet<GameObject> flying = new HashSet<GameObject>();
 		Assert.True(Play.Until(() =>
 		{
-			foreach (GameObject go in Fight.Shots()) planes.Add(Mathf.RoundToInt((31f - go.transform.position.x) / 6f));
+			List<GameObject> shots = Fight.Shots();
+			foreach (GameObject go in shots.Where(go => !flying.Contains(go))) planes.Add(Mathf.RoundToInt((31f - go.transform.position.x) / 6f));
+			flying = new HashSet<GameObject>(shots);
 			return planes.SetEquals(new[] { 0, 1, 2 });
 		}, 15f), "planes firing: " + string.Join(",", planes));
+		Fight.Put(14f);
+		int iArmor = Fight.Armor;
+		Assert.True(Play.Until(() => Fight.Armor < iArmor, 5f), "the planes' shots don't reach the player");
 		Assert.True(asFlying.isPlaying);
 
-		Fight.Break("Engine3", 17f, 5);
-		Fight.Break("Engine2", 23f, 5);
-		Fight.Break("Cockpit", 29f, 8);
+		// under fire, with armor picked up: a hit may cost a shot
+		Fight.Player.GetComponent<LANROREX_HeroLifeHandler>().GainLife(4);
+		Fight.Break("Engine3", 17f, 6);
+		Fight.Break("Engine2", 23f, 6);
+		Fight.Break("Cockpit", 29f, 9);
 		Assert.True(Play.Until(() => Play.Find("btnNext") != null, 10f), "no end screen");
 		Assert.False(asFlying.isPlaying);
 	}
@@ -223,7 +245,7 @@ public class EnemyTests
 		Fight.Put(30f);
 		Fight.Shoot(8);
 		Assert.NotNull(Play.Find("Core"));
-		Fight.Break("PodFront", 20f, 5);
+		Fight.Break("PodFront", 20f, 6);	// a rocket's hit may cost a shot
 		Fight.Put(30f);
 		Fight.Shoot(8);
 		Assert.NotNull(Play.Find("Core"));
