@@ -101,19 +101,29 @@ public static class Program
 		return go;
 	}
 
-	/// <summary>The renderer's stand-in: what the screen shows.</summary>
+	/// <summary>The renderer's and the speakers' stand-in: what the screen shows and what plays.</summary>
 	static void Screen()
 	{
 		Console.WriteLine("scene: " + Application.loadedLevelName);
+		Camera cam = Camera.main;
+		if (cam != null) Console.WriteLine("camera at " + cam.transform.position + " turned " + cam.transform.eulerAngles);
+		if (RenderSettings.skybox != null) Console.WriteLine("skybox: " + RenderSettings.skybox.name);
+		if (RenderSettings.fog) Console.WriteLine("fog " + RenderSettings.fogColor + " ending at " + RenderSettings.fogEndDistance);
 		foreach (GameObject go in Engine.SceneObjects().Where(g => g.activeInHierarchy))
 		{
 			foreach (UILabel l in go.GetComponents<UILabel>())
 				if (l.enabled) Console.WriteLine("label " + go.name + ": " + l.text);
 			foreach (UISprite s in go.GetComponents<UISprite>())
 				if (s.enabled) Console.WriteLine("sprite " + go.name + ": " + s.spriteName);
+			foreach (UICheckbox c in go.GetComponents<UICheckbox>())
+				if (c.enabled) Console.WriteLine("checkbox " + go.name + ": " + (c.isChecked ? "checked" : "unchecked"));
 			Renderer r = go.GetComponent<Renderer>();
+			Animation anim = go.GetComponent<Animation>();
+			AnimationState playing = anim == null ? null : anim.Cast<AnimationState>().FirstOrDefault(st => st.enabled);
 			if (r != null && r.enabled)
-				Console.WriteLine("object " + go.name + " at " + go.transform.position);
+				Console.WriteLine("object " + go.name + " at " + go.transform.position + (playing != null ? " playing " + playing.name : ""));
+			foreach (AudioSource a in go.GetComponents<AudioSource>())
+				if (a.isPlaying) Console.WriteLine("sound " + go.name + ": " + a.clip.name + " at volume " + a.volume);
 		}
 	}
 }

@@ -213,6 +213,8 @@ public static partial class LANROREX_SceneSetup
 		scrptTrigger.triggerActivated = () => { goFan.SetActive(true); scrptFan.PlayFan(); };
 		Obj("TriggerChild", scrptTrigger.transform).AddComponent<TWEAK_Trigger>().triggerActivated = () => _store.scrptGame.getGame().ShowMessage("fanStarted");
 		Zone(Obj("MusicSwitcher", null, new Vector3(33f, 1.3f, 0f)), v3Zone).AddComponent<TWEAK_MusicSwitcher>().sMusicName = "MusicBattle";
+		// The level's fog is on: the trigger brings it nearer
+		RenderSettings.fog = true;
 		TWEAK_CameraFog scrptFog = Zone(Obj("Fog", null, new Vector3(36f, 1.3f, 0f)), v3Zone).AddComponent<TWEAK_CameraFog>();
 		scrptFog.cFogColor = new Color(0.4f, 0.4f, 0.5f, 1f);
 		scrptFog.fFogEndDistance = 60f;

@@ -99,6 +99,7 @@ namespace UnityEngine
 				if (!go.destroyed) DestroyNow(go);
 			all.RemoveAll(g => g.destroyed);
 			Application.loadedLevelName = sceneName;
+			RenderSettings.Reset();
 			settingUpScene = true;
 			try { if (SceneSetup != null) SceneSetup(sceneName); }
 			finally { settingUpScene = false; }

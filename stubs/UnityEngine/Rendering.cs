@@ -44,12 +44,24 @@ namespace UnityEngine
 	}
 	public class MeshRenderer : Renderer { }
 
+	/// <summary>A scene's render settings: each scene load sets them back to their defaults.</summary>
 	public static class RenderSettings
 	{
+		public static bool fog { get; set; }
 		public static Material skybox { get; set; }
-		public static Color fogColor { get; set; } = new Color(0.5f, 0.5f, 0.5f, 1f);
+		public static Color fogColor { get; set; }
 		public static float fogStartDistance { get; set; }
-		public static float fogEndDistance { get; set; } = 300f;
+		public static float fogEndDistance { get; set; }
+
+		static RenderSettings() { Reset(); }
+		internal static void Reset()
+		{
+			fog = false;
+			skybox = null;
+			fogColor = new Color(0.5f, 0.5f, 0.5f, 1f);
+			fogStartDistance = 0f;
+			fogEndDistance = 300f;
+		}
 	}
 
 	public class ParticleEmitter : Component
