@@ -118,10 +118,12 @@ public static class Program
 			foreach (UICheckbox c in go.GetComponents<UICheckbox>())
 				if (c.enabled) Console.WriteLine("checkbox " + go.name + ": " + (c.isChecked ? "checked" : "unchecked"));
 			Renderer r = go.GetComponent<Renderer>();
-			Animation anim = go.GetComponent<Animation>();
-			AnimationState playing = anim == null ? null : anim.Cast<AnimationState>().FirstOrDefault(st => st.enabled);
 			if (r != null && r.enabled)
+			{
+				Animation anim = go.GetComponent<Animation>();
+				AnimationState playing = anim == null ? null : anim.Cast<AnimationState>().FirstOrDefault(st => st.enabled);
 				Console.WriteLine("object " + go.name + " at " + go.transform.position + (playing != null ? " playing " + playing.name : ""));
+			}
 			foreach (AudioSource a in go.GetComponents<AudioSource>())
 				if (a.isPlaying) Console.WriteLine("sound " + go.name + ": " + a.clip.name + " at volume " + a.volume);
 		}
