@@ -66,6 +66,7 @@ public class AI_Biped : AI_GameElement
     private float fCurrentTime;
     private bool bIsBursting;
     private bool bDroppingStarted;
+    private bool bLandSoundPlayed;
     private LANROREX_Particle lanrorexParticle;
     public LANROREX_Particle.eParticles eParticleBlood;
     public LANROREX_Particle.eParticles eParticleDead;
@@ -704,6 +705,7 @@ public class AI_Biped : AI_GameElement
             string sAnimationToPlay = GetAnimationToPlay ();
             currentAnimation = animation [sAnimationToPlay];
             animation.CrossFade (sAnimationToPlay, 0.1f);
+            bLandSoundPlayed = false;
             StateMethod = ExitAir;
         }
     }
@@ -714,7 +716,9 @@ public class AI_Biped : AI_GameElement
     {
         if (!(IsTouchingTheGround ())) {
             ApplyFall ();
-        } else {
+        } else if (!bLandSoundPlayed) {
+            // Once, on the first frame on the ground
+            bLandSoundPlayed = true;
             twSoundManager.PlaySoundLand ();
         }
         bHaveToStop = false;

@@ -427,14 +427,15 @@ public class AI_Bullet : AI_GameElement
             }
 			
 			// Piercing works only for instant shots: one second raycast is cast, and the flag is
-			// cleared first so it cannot pierce again; a travelling piercing bullet carries on
-			// unchanged.
+			// cleared for it so it cannot pierce again, then set back for the bullet's next shot; a
+			// travelling piercing bullet carries on unchanged.
 			if(bGoTroughEnemy && bGoTroughCol)
 			{
 				if(bImmediate)
 				{
 					bGoTroughEnemy = false;
 					RaycastBullet();
+					bGoTroughEnemy = true;
 				}
 			}
 			else

@@ -107,9 +107,12 @@ public class AI_Destroyable : AI_GameElement
 		if(eParticleImpact != LANROREX_Particle.eParticles.Empty)
 			lanrorexParticle.CreateParticle(eParticleImpact, _damagePosition);
 			
-		//Camera shake
+		//Camera and prop shake
 		if(bShake)
+		{
 			scrptVariableStore.scrptCamera.ShakeCamera(fCameraShakeAmplitude/2, fCameraShakeDuration);
+			StartCoroutine("StartShake");
+		}
 				
 		//Check if the object has been destroyed
 		if(!IsAlive())

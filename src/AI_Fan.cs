@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Object that frees itself two seconds after Start.
+/// Object that frees itself two seconds after Start, or after Reset once handed out of the pool again.
 /// </summary>
 public class AI_Fan : AI_GameElement
 {
@@ -15,11 +15,16 @@ public class AI_Fan : AI_GameElement
 
     private void Update()
     {
-        // The timer never resets, so a pooled fan reused later is freed on its first update.
         fTimer += Time.deltaTime;
 
         if (fTimer > 2)
             CallBeforeDestroy();
+    }
+
+    // A pooled fan handed out again (TWEAK_Spawner resets what it spawns) starts its two seconds anew.
+    public override void Reset()
+    {
+        fTimer = 0.0f;
     }
 
     public void PlayFan()

@@ -97,8 +97,13 @@ public class AI_SecurityCamera : MonoBehaviour
 	
 	private void OnTriggerExit(Collider _col)
 	{
-		trsfTarget = null;
-		StateMethod = EnterMayDetect;
+		// Only the target leaving clears it.
+		AI_GameElement scrptElement = _col.gameObject.GetComponent<AI_GameElement>();
+		if(scrptElement != null && scrptElement.trsfCenter == trsfTarget)
+		{
+			trsfTarget = null;
+			StateMethod = EnterMayDetect;
+		}
 	}
 	
 	private void LookAtTarget()

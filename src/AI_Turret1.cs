@@ -101,7 +101,8 @@ public class AI_Turret1 : AI_GameElement
 	{
 		if(!bDestroyed)
 		{
-			scrptSound.PlaySoundOneShot(sSoundHit);
+			if(scrptSound != null)
+				scrptSound.PlaySoundOneShot(sSoundHit);
 			
 			scrptVariableStore.scrptParticle.CreateParticle(eParticuleTakeDamage, _damagePosition);
 		
@@ -111,7 +112,8 @@ public class AI_Turret1 : AI_GameElement
 	
 	public void Die(System.Object sender)
 	{
-		scrptSound.PlaySoundOneShot(sSoundDie);
+		if(scrptSound != null)
+			scrptSound.PlaySoundOneShot(sSoundDie);
 		
 		foreach(MeshRenderer rdr in gameObject.GetComponentsInChildren<MeshRenderer>())
 		{
@@ -120,7 +122,10 @@ public class AI_Turret1 : AI_GameElement
 	
 		scrptWeapon.enabled = false;
 		
-		// Switching to idle stops following and firing while the turret is dead.
+		// Switching to idle, with the fire request and the target dropped, stops following and
+		// firing while the turret is dead; it takes the next target entering once back.
+		scrptWeapon.Fire(false, iLayerMask, true);
+		trsfTarget = null;
 		StateMethod = EnterIdle;
 		StateMethod();
 		
@@ -212,7 +217,9 @@ public class AI_Turret1 : AI_GameElement
 	
 	public override void TriggerExit(Collider _col) 
 	{
-		if(!bDestroyed)
+		// Only the target leaving ends the follow.
+		AI_GameElement scrptElement = _col.gameObject.GetComponent<AI_GameElement>();
+		if(!bDestroyed && scrptElement != null && scrptElement.trsfCenter == trsfTarget)
 		{
 			trsfTarget = null;
 			

@@ -144,13 +144,16 @@ public class AI_Weapon : AI_GameElement
         if (_iLayer == 20) fCurFireRate = fFireRateEnemy;
 		else fCurFireRate = fFireRate;
         
-		// Fires immediately, outside the state machine, then clears the request so the next
-		// LateUpdate does not fire again.
-		bHasToFire = true;
-		
-		Firing();
-		
-		bHasToFire = false;
+		// Fires immediately, outside the state machine, when it is ready to fire (not reloading
+		// nor out of ammo), then clears the request so the next LateUpdate does not fire again.
+		if (iState == 1 && iNbMunition != 0)
+		{
+			bHasToFire = true;
+			
+			Firing();
+			
+			bHasToFire = false;
+		}
 		
 		return iState;
 	}

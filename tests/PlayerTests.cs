@@ -162,6 +162,13 @@ public class PlayerTests
 		Play.Hold("btnFire", false);
 		Play.Wait(0.5f);
 		Assert.Equal(2, Shots("BULLETLASER"));
+		// a press while the weapon reloads (0.3 s, past the 0.2 s lock) fires nothing
+		Play.Hold("btnFire", true);
+		Play.Hold("btnFire", false);
+		Play.Wait(0.2f);
+		Play.Hold("btnFire", true);
+		Play.Hold("btnFire", false);
+		Assert.Equal(3, Shots("BULLETLASER"));
 	}
 
 	[Fact]
