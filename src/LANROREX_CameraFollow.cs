@@ -212,9 +212,11 @@ public class LANROREX_CameraFollow : MonoBehaviour {
 
 	private void EnterLookAt() {
 		Debug.Log ("Deactivate Biped By Camera");
-		// No null check here. A cut started within 0.1 s of Start reaches this before
-		// CreateBoudingBoxes has added the box.
-		bcActivator.enabled = true;
+		// A cut started within 0.1 s of Start reaches this before CreateBoudingBoxes has added
+		// the box.
+		if(bcActivator != null){
+			bcActivator.enabled = true;
+		}
 		scrptVariableStore.scrptPlayer.EnabledBiped(false);
 		StateMethod = new FState(LookAt);
 	}

@@ -8,7 +8,7 @@ public class Level {
 	public bool Complete;
 	
 	public void FinishLevel(){
-		// Completion only goes from false to true. Nothing in this class resets it.
+		// Completion only goes from false to true; only loading sets it back to what is stored.
 		if(Complete) return;
 		Complete = true;
 	}
@@ -26,10 +26,11 @@ public class Level {
 	}
 	
 	public void LoadProgress(string _profil) {
+		Complete = false;
 		if(PlayerPrefs.HasKey(_profil + "Level" + Name)) {
 					int finished = PlayerPrefs.GetInt (_profil + "Level" + Name);
-		// Loading only ever sets true. A stored 0 or a missing key keeps the value already in
-		// memory.
+		// Loading reads the profile's own value: a stored 0 or a missing key leaves the level
+		// unfinished, whatever was in memory.
 		if(finished == 1) {
 						Complete = true;
 				}

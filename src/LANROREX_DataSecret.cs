@@ -8,7 +8,7 @@ public class Secret {
 	public bool Earned;
 	
 	public void AddSecret(){
-		// One-way. Earned never returns to false here.
+		// One-way. Only loading sets Earned back to what is stored.
 		if(Earned) return;
 		Earned = true;
 	}
@@ -25,9 +25,10 @@ public class Secret {
 	}
 	
 	public void LoadProgress(string _profil) {
+		Earned = false;
 		if(PlayerPrefs.HasKey(_profil + "Secret" + Name)) {
 			int finished = PlayerPrefs.GetInt (_profil + "Secret" + Name);
-			// Only ever sets true. A stored 0 keeps the value in memory.
+			// A stored 0 or a missing key leaves it not earned, whatever was in memory.
 			if(finished == 1) {
 				Earned = true;
 			}

@@ -64,7 +64,7 @@ public class LANROREX_Input : MonoBehaviour
 
 
             gameScript.getGame().evtBtnAction += ActionHandler;
-            gameScript.getGame().evtBtnActionRelease += ActionButtonRelease;
+            gameScript.getGame().evtBtnActionRelease += ActionReleaseHandler;
             gameScript.getGame().evtBtnFire += FireHandler;
             gameScript.getGame().evtBtnFireRelease += FireReleaseHandler;
             gameScript.getGame().evtBtnPause += PauseHandler;
@@ -111,6 +111,14 @@ public class LANROREX_Input : MonoBehaviour
         if (ActionButton != null)
         {
             ActionButton(this);
+        }
+    }
+
+    private void ActionReleaseHandler(object sender)
+    {
+        if (ActionButtonRelease != null)
+        {
+            ActionButtonRelease(this);
         }
     }
 

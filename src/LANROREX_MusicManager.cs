@@ -93,9 +93,9 @@ public class LANROREX_MusicManager: MonoBehaviour
 		}
 		
 		// Queue new clip to play
-		if(_fFadeInDuration == 0.0f)
+		if(_fFadeInDuration == 0.0f && _fFadeOutDuration == 0.0f)
 		{
-			// No fade in specified so we play the right away
+			// No fade specified so we play the right away
 			sNextClipToPlay = string.Empty;
 			asCurrentAudioSource.clip = hshTableMusics[_sMusicName] as AudioClip;
 			asCurrentAudioSource.loop = _bLoop;
@@ -104,12 +104,14 @@ public class LANROREX_MusicManager: MonoBehaviour
 		}
 		else
 		{
-			// Fade In specified
+			// Fade In specified, or a fade out first, which starts the fade in (at once with no
+			// fade in duration) once the old music is silent
 			fVolume = _fVolume;
 			bFadeInBool = _bLoop;
 			fFadeinDuration = _fFadeInDuration;
 			sNextClipToPlay = _sMusicName;
-			StateMethod = EnterFadeInMusic;
+			if(_fFadeOutDuration == 0.0f)
+				StateMethod = EnterFadeInMusic;
 		}
 	}
 	
@@ -202,6 +204,7 @@ public class LANROREX_MusicManager: MonoBehaviour
 			{
 				// Yes
 				asCurrentAudioSource.volume = 0.0f;
+				asCurrentAudioSource.Stop();
 				// Do we have to play a new clip ?
 				if(sNextClipToPlay == string.Empty)
 				{

@@ -70,8 +70,8 @@ public class LANROREX_WeaponManager : MonoBehaviour
 			Transform trCurTransform = goPrimaryWeapon.transform;
 			trCurTransform.parent = trRightArm;
 			trCurTransform.localPosition = Vector3.zero;
-			// An all-zero quaternion is used here as the local rotation.
-			trCurTransform.localRotation = new Quaternion(0, 0, 0, 0);
+			// The weapon takes the arm's rotation.
+			trCurTransform.localRotation = Quaternion.identity;
 			wCurrentlyEquippedWeapon = wPrimaryWeapon;
 			// The weapon's collider is switched off so a held weapon no longer triggers pickups.
 			DeactivateWeapon();
@@ -85,7 +85,7 @@ public class LANROREX_WeaponManager : MonoBehaviour
 			Transform trCurTransform = _newWeapon.transform;
 			trCurTransform.parent = trRightArm;
 			trCurTransform.localPosition = Vector3.zero;
-			trCurTransform.localRotation = new Quaternion(0, 0, 0, 0);
+			trCurTransform.localRotation = Quaternion.identity;
 			// The primary is hidden while a secondary is held. ChangeEquippedWeapon shows it
 			// again.
 			goPrimaryWeapon.active = false;
@@ -105,7 +105,7 @@ public class LANROREX_WeaponManager : MonoBehaviour
 			Transform trCurTransform = _newWeapon.transform;
 			trCurTransform.parent = trRightArm;
 			trCurTransform.localPosition = Vector3.zero;
-			trCurTransform.localRotation = new Quaternion(0, 0, 0, 0);
+			trCurTransform.localRotation = Quaternion.identity;
 					
 			wCurrentlyEquippedWeapon = wSecondaryWeapon;
 			DeactivateWeapon();

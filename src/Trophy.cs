@@ -49,15 +49,9 @@ public class Trophy {
 	}
 	
 	public void LoadAchievement(string _profil) {
-		if(PlayerPrefs.HasKey(_profil + "AchievementProgress" + Name)) {
-			CurrentProgress = PlayerPrefs.GetFloat(_profil + "AchievementProgress" + Name);
-		}
-		if(PlayerPrefs.HasKey(_profil + "Achievement" + Name)) {
-			// Only ever sets true, as for levels and secrets.
-			if(PlayerPrefs.GetInt(_profil + "Achievement" + Name) == 1) {
-				Earned = true;
-			}
-		}
+		// The profile's own values, as for levels and secrets: nothing stored is no progress.
+		CurrentProgress = PlayerPrefs.GetFloat(_profil + "AchievementProgress" + Name);
+		Earned = PlayerPrefs.GetInt(_profil + "Achievement" + Name) == 1;
 	}
 	
 }

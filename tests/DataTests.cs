@@ -5,7 +5,7 @@ using Xunit;
 public class DataTests
 {
 	[Fact]
-	public void FlagsAreSavedAsOneOrZeroAndLoadedOneWay()
+	public void FlagsAreSavedAsOneOrZeroAndLoadedAsStored()
 	{
 		Play.FreshPrefs();
 		Level level = new Level { Name = "Level1" };
@@ -27,7 +27,7 @@ public class DataTests
 			PlayerPrefs.GetInt("devSecretS1"), PlayerPrefs.GetInt("devAchievementT1") });
 		Assert.Equal(1f, PlayerPrefs.GetFloat("devAchievementProgressT1"));
 
-		// a stored 1 sets the flag; a stored 0 leaves a set flag as it is
+		// a stored 1 sets the flag; a stored 0 clears it
 		Level level2 = new Level { Name = "Level1" };
 		Secret secret2 = new Secret { Name = "S1" };
 		Trophy trophy2 = new Trophy { Name = "T1" };
@@ -41,12 +41,14 @@ public class DataTests
 		level2.LoadProgress("dev");
 		secret2.LoadProgress("dev");
 		trophy2.LoadAchievement("dev");
-		Assert.True(level2.Complete && secret2.Earned && trophy2.Earned);
+		Assert.False(level2.Complete || secret2.Earned || trophy2.Earned);
 
-		// another profile is another key
-		Level other = new Level { Name = "Level1" };
-		other.LoadProgress("");
-		Assert.False(other.Complete);
+		// another profile is another key: with nothing stored under it, what the first profile had is gone
+		level.LoadProgress("");
+		secret.LoadProgress("");
+		trophy.LoadAchievement("");
+		Assert.False(level.Complete || secret.Earned || trophy.Earned);
+		Assert.Equal(0f, trophy.CurrentProgress);
 	}
 
 	[Fact]

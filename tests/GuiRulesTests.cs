@@ -121,7 +121,7 @@ public class GuiRulesTests
 	}
 
 	[Fact]
-	public void MusicFadesInOverItsDurationAndStopFadesOut()
+	public void MusicFadesInOverItsDuration_AChangeFadesTheOldOutFirst_StopFadesOut()
 	{
 		Play.Start("LevelMainMenu");
 		LANROREX_MusicManager music = Play.Get<LANROREX_MusicManager>();
@@ -131,6 +131,23 @@ public class GuiRulesTests
 		Assert.True(source.isPlaying);
 		Assert.InRange(source.volume, 0.4f, 0.6f);
 		Play.Wait(0.3f);
+		Assert.Equal(1f, source.volume);
+
+		// a change fades the old music out over its second first, then the new one in over its own
+		music.PlayMusic("MusicWorld", 1f, 1f, true, 1f);
+		Play.Wait(0.5f);
+		Assert.Equal("MusicMenu", source.clip.name);
+		Assert.InRange(source.volume, 0.4f, 0.6f);
+		Play.Wait(1f);
+		Assert.Equal("MusicWorld", source.clip.name);
+		Assert.InRange(source.volume, 0.4f, 0.6f);
+		// with no fade in, the new one comes at its volume once the old one is out
+		Play.Wait(1f);
+		music.PlayMusic("MusicBattle", 1f, 0f, true, 1f);
+		Play.Wait(0.5f);
+		Assert.Equal("MusicWorld", source.clip.name);
+		Play.Wait(0.6f);
+		Assert.Equal("MusicBattle", source.clip.name);
 		Assert.Equal(1f, source.volume);
 
 		music.StopMusic(1f);

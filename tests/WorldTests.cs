@@ -62,15 +62,35 @@ public class WorldTests
 		Play.Wait(1.4f);
 		Assert.Equal(v3Cut, trsfCamera.position);
 		Assert.True(Play.Until(() => trsfCamera.position == v3Before, 0.3f), "the camera does not come back");
+
+		// a cut as the level starts, before the camera has its trigger box, goes without an error
+		Assert.DoesNotContain("Exception", Errors(() =>
+		{
+			Play.Start("Level1");
+			Play.Wait(Play.Frame);
+			trsfCamera = Camera.main.transform;
+			Play.Find("CameraCut").GetComponent<TWEAK_CameraSwitcher>().ActivateCameraSwitch();
+			Play.Wait(Play.Frame);
+			Assert.Equal(v3Cut, trsfCamera.position);
+			Assert.True(Play.Until(() => trsfCamera.position != v3Cut, 1.6f), "the camera does not come back");
+		}));
+	}
+
+	/// <summary>What the engine logs as errors while the steps run.</summary>
+	static string Errors(Action _steps)
+	{
+		StringWriter errors = new StringWriter();
+		TextWriter stderr = Console.Error;
+		Console.SetError(errors);
+		try { _steps(); }
+		finally { Console.SetError(stderr); }
+		return errors.ToString();
 	}
 
 	[Fact]
 	public void SideCameraTriggerMovesTheOffsetWithoutAnError()
 	{
-		StringWriter errors = new StringWriter();
-		TextWriter stderr = Console.Error;
-		Console.SetError(errors);
-		try
+		Assert.DoesNotContain("Exception", Errors(() =>
 		{
 			Fight.Begin("Level1_2");
 			Fight.Put(18f);
@@ -83,9 +103,7 @@ public class WorldTests
 			Fight.RunTo(18f);
 			Play.Wait(2f);
 			Assert.InRange(trsfCamera.position.z, -13f, -11.5f);
-		}
-		finally { Console.SetError(stderr); }
-		Assert.DoesNotContain("Exception", errors.ToString());
+		}));
 	}
 
 	static bool Open(string _sDoor)
