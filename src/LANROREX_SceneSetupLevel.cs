@@ -231,8 +231,7 @@ public static partial class LANROREX_SceneSetup
 		scrptMove.transform.rotation = quatDown;
 		scrptMove.fDuration = 1.5f;
 		scrptMove.vEndOffset = new Vector3(6f, 0f, 0f);
-		// The move never stops by itself: it goes with the cut
-		BoxActivator(110f).PlayerEnter = () => { scrptMove.ActivateCameraSwitch(); Object.Destroy(scrptMove.gameObject, scrptMove.fDuration); };
+		BoxActivator(110f).PlayerEnter = scrptMove.ActivateCameraSwitch;
 		TWEAK_CameraSwitcherFollow scrptFollowCut = Obj("CameraFollowCut", null).AddComponent<TWEAK_CameraSwitcherFollow>();
 		scrptFollowCut.trsfFollowTarget = Obj("CameraPoint", null, new Vector3(145f, 1f, 0f)).transform;
 		scrptFollowCut.vFollowOffset = new Vector3(0f, 3f, -10f);

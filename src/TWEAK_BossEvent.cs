@@ -38,14 +38,16 @@ public class TWEAK_BossEvent : MonoBehaviour
 	
 	/// <summary>
 	/// Freezes every animation state and restores the speed after fSeconds. Only one speed is
-	/// stored, the last state's, and every state gets it back.
+	/// stored, the last running state's (a pause during a pause keeps it), and every state gets it
+	/// back.
 	/// </summary>
 	public void PauseAnimation(float fSeconds)
 	{
 		fResumeTime = fSeconds;
 		foreach (AnimationState asTmp in animation)
 		{
-			fOldSpeed = asTmp.speed;
+			if (asTmp.speed != 0)
+				fOldSpeed = asTmp.speed;
 			asTmp.speed = 0;
 		}
 		StartCoroutine("ResumeAnimation");

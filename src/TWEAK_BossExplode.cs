@@ -67,9 +67,8 @@ public class TWEAK_BossExplode : MonoBehaviour {
 		{
 			if (trsfExplodes.Length > 0)
 			{
-				// Random.value can return 1, which would index one past the end, so the array
-				// length needs to cover that.
-				scrptParticles.CreateParticle(eParticleBossDeath, trsfExplodes[(int)Mathf.Floor(Random.value*trsfExplodes.Length)].position);
+				// Random.Range with int bounds excludes the maximum, so the index stays in the array.
+				scrptParticles.CreateParticle(eParticleBossDeath, trsfExplodes[Random.Range(0, trsfExplodes.Length)].position);
 			}
 			if (scrptSound)
 			{

@@ -23,6 +23,7 @@ public class TWEAK_CameraFog : MonoBehaviour
 		{
 			cOldColor = RenderSettings.fogColor;
 			fOldDistance = RenderSettings.fogEndDistance;
+			i = 0;
 			changeFog = true;
 		}
 		else
@@ -36,13 +37,15 @@ public class TWEAK_CameraFog : MonoBehaviour
 	{
 		if (changeFog)
 		{
-			// The timer is never reset, so a second entry continues from the old value and jumps
-			// straight to the target; Lerp clamps past 1. At speed 0.5 the blend takes 2 seconds.
+			// Each entry blends anew from the fog it finds; Lerp clamps past 1, where the blend ends
+			// and the fog is left to later changes. At speed 0.5 the blend takes 2 seconds.
 			i += Time.deltaTime;
 			cNewColor = Color.Lerp(cOldColor, cFogColor, i * fInterpolateSpeed);
 			fNewDistance = Mathf.Lerp(fOldDistance, fFogEndDistance, i * fInterpolateSpeed); 
 			RenderSettings.fogColor = cNewColor;
        		RenderSettings.fogEndDistance = fNewDistance;
+			if (i * fInterpolateSpeed >= 1)
+				changeFog = false;
 		}	
 	}
 }

@@ -24,6 +24,8 @@ public class TWEAK_CameraSwitcherMove : MonoBehaviour
 		// duration gives an infinite step.
 		vMoveStep = vEndOffset / fDuration;
 		StateMethod = MoveCamera;
+		// The move ends with the cut.
+		Destroy(gameObject, fDuration);
 		ActivateCamera();
 	}
 	
@@ -34,7 +36,7 @@ public class TWEAK_CameraSwitcherMove : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// This never stops on its own; it keeps moving the camera while the object lives.
+	/// Moves the camera while the object lives, which is the cut's fDuration.
 	/// </summary>
 	private void MoveCamera()
 	{

@@ -46,12 +46,12 @@ public class TWEAK_MaterialFadeOut : MonoBehaviour
 	{
 		if ( fOpaqueTimer < fOpaqueDuration )
 		{
-			fOpaqueTimer += Time.deltaTime * Time.timeScale;
-			if ( evtFadeOutStart != null )
+			// Fires once, on the first frame of the opaque phase.
+			if ( evtFadeOutStart != null && fOpaqueTimer == 0.0f )
 			{
-				// Fires on every frame of the opaque phase, not once.
 				evtFadeOutStart();
 			}			
+			fOpaqueTimer += Time.deltaTime * Time.timeScale;
 		}
 		else
 		{

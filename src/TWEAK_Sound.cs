@@ -134,7 +134,7 @@ public class TWEAK_Sound : MonoBehaviour
 		{		
 			// Get AudioSource
 			AudioSource asTemp = hshAudioSources[ _sSoundName ] as AudioSource;
-			if ( !asTemp ) { Debug.LogWarning( "SOURCE NOT FOUND : " + _sSoundName ); }
+			if ( !asTemp ) { Debug.LogWarning( "SOURCE NOT FOUND : " + _sSoundName ); return; }
 			
 			// if Loop then PlayOneShot
 			if ( !asTemp.loop )

@@ -117,7 +117,8 @@ public class TWEAK_SoundCharacter : MonoBehaviour
 	
 	public void PlaySoundStep()
 	{
-		if ( IsReallyRunningOrWalking() )
+		// With no footstep sound there is nothing to pick.
+		if ( IsReallyRunningOrWalking() && iNbSoundStep > 0 )
 		{
 			// Random.Range with int bounds excludes the maximum, so the index ranges from 0 to the
 			// array length minus 1.
@@ -127,7 +128,7 @@ public class TWEAK_SoundCharacter : MonoBehaviour
 
 	public void PlaySoundStepCrouch()
 	{
-		if ( IsReallyWalkingCrouched() )
+		if ( IsReallyWalkingCrouched() && iNbSoundStepCrouch > 0 )
 		{
 			scrptSound.PlaySoundOneShot( sSoundsFootStepCrouch[UnityEngine.Random.Range( 0, iNbSoundStepCrouch )] );
 		}

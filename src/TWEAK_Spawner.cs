@@ -48,9 +48,8 @@ public class TWEAK_Spawner : MonoBehaviour
 		goObj.triggerObjectDestroy = triggerObjectDestroy;
 		goLastObjectSpawned = goObj.gameObject;
 		
-		// Equality is checked against the running total, so a second trigger entry after the
-		// target keeps spawning instead of stopping.
-		if ( iCurNbInstanceClone == iNbInstanceToClone )
+		// The running total stops the chain once it reaches the target, however many chains run.
+		if ( iCurNbInstanceClone >= iNbInstanceToClone )
 		{
 			if ( bDestroyAfterActivation )
 			{

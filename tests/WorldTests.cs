@@ -46,6 +46,10 @@ public class WorldTests
 		Assert.Equal(60f, RenderSettings.fogEndDistance);
 		Color c = RenderSettings.fogColor;
 		Assert.True(Math.Abs(c.r - 0.4f) + Math.Abs(c.g - 0.4f) + Math.Abs(c.b - 0.5f) < 1e-4f, "fog colour " + c);
+		// the blend over, a later change of the fog stays
+		RenderSettings.fogEndDistance = 100f;
+		Play.Wait(0.1f);
+		Assert.Equal(100f, RenderSettings.fogEndDistance);
 	}
 
 	[Fact]
@@ -174,6 +178,10 @@ public class WorldTests
 		Play.Wait(0.75f);
 		// 6 over the cut's 1.5 seconds
 		Assert.InRange(trsfCamera.position.x - fX, 2.8f, 3.2f);
+		// then (past the cuts the camera's box sets off on its way back, as the player skipped the one at 95) the
+		// camera follows the player again, and drifts no more
+		Play.Wait(6f);
+		Assert.InRange(trsfCamera.position.x - Fight.Player.transform.position.x, -0.2f, 0.2f);
 	}
 
 	[Fact]
