@@ -13,9 +13,8 @@ public class GUI_GameOver : GUI_ScreenBase
     
     /// <summary>
     /// Call this every frame. From the moment the wait is reached, every call shows the screen and
-    /// returns true until ResetCount. Time.deltaTime is already scaled, so the count grows by
-    /// timeScale squared: at 0.5 the 1-second wait takes about 4 real seconds, and at 0 it never
-    /// ends.
+    /// returns true until ResetCount. The count grows in scaled time: at 0.5 the 1-second wait takes
+    /// 2 real seconds, and at 0 it never ends.
     /// </summary>
     public bool UpdateCount()
     {
@@ -24,7 +23,7 @@ public class GUI_GameOver : GUI_ScreenBase
             Show();
             return true;
         }
-        fCount += Time.deltaTime * Time.timeScale;
+        fCount += Time.deltaTime;
         return false;
     }
 

@@ -45,7 +45,7 @@ public class GUI_LoadingDot : MonoBehaviour
 
     private void Load1()
     {
-        fCounter += Time.deltaTime * Time.timeScale;
+        fCounter += Time.deltaTime;
         lblLoading.text = ".";
 
         // The counter is reset in the Enter state on the next frame, so that frame leaves the text
@@ -58,7 +58,7 @@ public class GUI_LoadingDot : MonoBehaviour
 
     private void Load2()
     {
-        fCounter += Time.deltaTime * Time.timeScale;
+        fCounter += Time.deltaTime;
         lblLoading.text = "..";
 
         if (fCounter > 0.25f)
@@ -69,7 +69,7 @@ public class GUI_LoadingDot : MonoBehaviour
 
     private void Load3()
     {
-        fCounter += Time.deltaTime * Time.timeScale;
+        fCounter += Time.deltaTime;
         lblLoading.text = "...";
 
         if (fCounter > 0.25f)

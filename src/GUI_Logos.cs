@@ -45,7 +45,7 @@ public class GUI_Logos : MonoBehaviour
 			renderer.material.color = colMain;
 			if (logoList.Length > 0)
 				StateMethod = Enter;
-			else
+			else if (bLoadMainMenu)
 				StateMethod = ChangeState;
 		}
 	}
