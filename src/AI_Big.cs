@@ -38,7 +38,7 @@ public class AI_Big : AI_Ennemy
             if (fCurrentTime == 0.0f && bIsReady)
                 CheckEnvironment();
 
-            if (iCurrentState != 3 && IsSeeingPlayer && bIsReady)
+            if (iCurrentState != LANROREX_EnnemyState.SPOTTED && IsSeeingPlayer && bIsReady)
             {
                 // SPOTTED
                 // Le personnage est alerte, il voit le joueur, il tire dessus.
@@ -157,7 +157,7 @@ public class AI_Big : AI_Ennemy
 
     protected override void EnterPursuit()
     {
-        iCurrentState = 4;
+        iCurrentState = LANROREX_EnnemyState.PURSUIT;
         bHasSpottedPlayer = false;
         if (!IsBlockedBySide)
             ControlMove(v3DirectionWalk);
@@ -187,7 +187,7 @@ public class AI_Big : AI_Ennemy
 
     protected override void EnterForsake()
     {
-        iCurrentState = 5;
+        iCurrentState = LANROREX_EnnemyState.FORSAKE;
         ControlStop();
 
         // Stays stopped for fTimeStopped seconds before heading back toward v3FirstPosition.
@@ -215,7 +215,7 @@ public class AI_Big : AI_Ennemy
 
     protected override void ResetState()
     {
-		if (iCurrentState == 6) // in Fight
+		if (iCurrentState == LANROREX_EnnemyState.FIRE) // in Fight
             StateMethod = EnterFire;
         
         base.ResetState();

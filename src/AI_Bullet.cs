@@ -69,7 +69,7 @@ public class AI_Bullet : AI_GameElement
 	protected bool							bPlayerShoot;
 	protected AI_Biped						scrptPlayer;
 	// Layer numbers of the layer table (hit zone and enemy are on AI_Enemy)
-	protected const int					L_PLAYER = 8, L_ENVIRONMENT = 10, L_GRENADE = 12, L_BULLET_PLAYER = 19, L_BULLET_ENEMY = 20;
+	public const int					L_PLAYER = 8, L_ENVIRONMENT = 10, L_GRENADE = 12, L_BULLET_PLAYER = 19, L_BULLET_ENEMY = 20;
 	//---------------------------------------------------------------------------------
 
 	//---------------------------------------------------------------------------------
@@ -195,11 +195,11 @@ public class AI_Bullet : AI_GameElement
 		
 		// Layer 20 marks an enemy shot; every other layer counts as the player's, which decides
 		// speed, homing target and zone damage.
-		bPlayerShoot = !(_iLayer == 20);
+		bPlayerShoot = !(_iLayer == L_BULLET_ENEMY);
         
         if (bFollowTarget) //Recherche de la cible la plus adapter en fonction du tireur
         {
-			if(_iLayer == 20)
+			if(_iLayer == L_BULLET_ENEMY)
 			{
             	trsfFollowTarget = scrptVariableStore.scrptPlayer.transform;
 			}
@@ -227,7 +227,7 @@ public class AI_Bullet : AI_GameElement
 		
 		gameObject.layer = _iLayer;
 		
-		if(_iLayer == 20)
+		if(_iLayer == L_BULLET_ENEMY)
 		{
 			fCurSpeed = fEnemySpeed;
 		}

@@ -190,7 +190,7 @@ public class AI_Ennemy : AI_BipedController
 
         // Outside the Spotted state, seeing the player forces Spotted, even during the intro if
         // the enemy is ready.
-        if (iCurrentState != 3)
+        if (iCurrentState != LANROREX_EnnemyState.SPOTTED)
         {
 			if(IsSeeingPlayer)
 			{
@@ -208,14 +208,14 @@ public class AI_Ennemy : AI_BipedController
 	//STATE 0 - INTRO
     protected virtual void EnterEnterScene()
     {
-        iCurrentState = 0;
+        iCurrentState = LANROREX_EnnemyState.ENTERSCENE;
 
         //So the AI will stay still before running
         Vector3 dirOfTravel = trsf.position;
         // Looks toward its own x and y on the z = 0 plane, so the enemy turns to face the stage.
         dirOfTravel.z = 0;
 
-        iabdCharacter.ChangeState(0);
+        iabdCharacter.ChangeState(AI_Biped.STATE_STAND);
         trsf.LookAt(dirOfTravel);
 
         StateMethod = EnterScene;
@@ -257,7 +257,7 @@ public class AI_Ennemy : AI_BipedController
     //STATE 1 - PATROL
     protected virtual void EnterPatrol()
     {
-        iCurrentState = 1;
+        iCurrentState = LANROREX_EnnemyState.PATROL;
 
         // Refreshes the side and hole checks at once so a patrol does not start toward a wall or a
         // hole.
@@ -288,7 +288,7 @@ public class AI_Ennemy : AI_BipedController
     //STATE 2 - STOP
     protected virtual void EnterStop()
     {
-        iCurrentState = 2;
+        iCurrentState = LANROREX_EnnemyState.STOP;
         fCurrentTimeStopped = 0.0f;
 
         ControlStop();
@@ -320,7 +320,7 @@ public class AI_Ennemy : AI_BipedController
     //STATE 3 - SPOTTED
     protected virtual void EnterSpotted()
     {       
-        iCurrentState = 3;
+        iCurrentState = LANROREX_EnnemyState.SPOTTED;
 
         if(IsTargetBehind(v3LastPositionSeen))
             TurnBackBiped();
@@ -377,7 +377,7 @@ public class AI_Ennemy : AI_BipedController
     //STATE 4 - PURSUIT
     protected virtual void EnterPursuit()
     {
-        iCurrentState = 4;
+        iCurrentState = LANROREX_EnnemyState.PURSUIT;
         bHasSpottedPlayer = false;
 
         if (!IsBlockedBySide)
@@ -433,7 +433,7 @@ public class AI_Ennemy : AI_BipedController
     protected virtual void EnterForsake()
     {
         // Waits fTimeStopped seconds in place, then heads back to its first position.
-        iCurrentState = 5;
+        iCurrentState = LANROREX_EnnemyState.FORSAKE;
 
         ControlStop();
 
@@ -642,22 +642,22 @@ public class AI_Ennemy : AI_BipedController
 	{
         switch (iCurrentState)
         {
-            case 0:
+            case LANROREX_EnnemyState.ENTERSCENE:
                 StateMethod = EnterEnterScene;
 				break;
-			case 1:
+			case LANROREX_EnnemyState.PATROL:
                 StateMethod = EnterPatrol;
 				break;
-			case 2:
+			case LANROREX_EnnemyState.STOP:
                 StateMethod = EnterStop;
 				break;
-			case 3:
+			case LANROREX_EnnemyState.SPOTTED:
                 StateMethod = EnterSpotted;
 				break;
-			case 4:
+			case LANROREX_EnnemyState.PURSUIT:
                 StateMethod = EnterPursuit;
 				break;
-			case 5:
+			case LANROREX_EnnemyState.FORSAKE:
                 StateMethod = EnterForsake;
 				break;
 		default:

@@ -49,7 +49,7 @@ public class AI_Ennemy2 : AI_Ennemy
                 CheckEnvironment();
         }
 
-        if (iCurrentState != 3)
+        if (iCurrentState != LANROREX_EnnemyState.SPOTTED)
         {
             if (IsSeeingPlayer)
             {
@@ -159,8 +159,8 @@ public class AI_Ennemy2 : AI_Ennemy
             if(DistanceToTarget(v3LastPositionSeen) > fMinDistanceToPlayer)
                 ControlFire(false);
 
-            // In character states 4 and 8 the enemy tries to stand up first before running.
-            if (iabdCharacter.CurrentState == 4 || iabdCharacter.CurrentState == 8)
+            // Crouched or crouch-moving, the enemy tries to stand up first before running.
+            if (iabdCharacter.CurrentState == AI_Biped.STATE_CROUCH || iabdCharacter.CurrentState == AI_Biped.STATE_CROUCH_MOVE)
                 bIsCrouched = !ControlStandUp();
             else if (!IsBlockedBySide)
             {

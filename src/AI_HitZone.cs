@@ -14,7 +14,7 @@ public class AI_HitZone : MonoBehaviour
 			Debug.LogWarning("AI_HitZone::OnTriggerEnter NULL parameter");
 		
 		//UIPlayer
-		if(_col.gameObject.layer == 8)
+		if(_col.gameObject.layer == AI_Bullet.L_PLAYER)
 		{
 			AI_GameElement gameElement = _col.GetComponent<AI_GameElement>();
 			

@@ -131,7 +131,7 @@ public class AI_Weapon : AI_GameElement
 		iLayerBullet = _iLayer;
 
         // Layer 20 selects the enemy fire rate.
-        if (_iLayer == 20) fCurFireRate = fFireRateEnemy;
+        if (_iLayer == AI_Bullet.L_BULLET_ENEMY) fCurFireRate = fFireRateEnemy;
 		else fCurFireRate = fFireRate;
         
 		return iState;
@@ -141,7 +141,7 @@ public class AI_Weapon : AI_GameElement
 	{
 		iLayerBullet = _iLayer;
         
-        if (_iLayer == 20) fCurFireRate = fFireRateEnemy;
+        if (_iLayer == AI_Bullet.L_BULLET_ENEMY) fCurFireRate = fFireRateEnemy;
 		else fCurFireRate = fFireRate;
         
 		// Fires immediately, outside the state machine, when it is ready to fire (not reloading

@@ -40,11 +40,11 @@ public class GUI_AlertBox : GUI_ScreenBase {
 		// is the opening animation.
 		TweenScale[] allTweens = goConcreteGui.GetComponents<TweenScale>();
 		foreach (TweenScale tw in allTweens) {
-			if (tw.tweenGroup == 0) {
+			if (tw.tweenGroup == (int)eTweenScale.eTS_Close) {
 				tw.eventReceiver = curGO; tw.callWhenFinished = "AlertExit";
 				twClosingTween = tw;
 			}
-			else if (tw.tweenGroup == 1) {
+			else if (tw.tweenGroup == (int)eTweenScale.eTS_Open) {
 				twOpeningTween = tw;
 			}
 		}

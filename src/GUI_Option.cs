@@ -73,7 +73,7 @@ public class GUI_Option: GUI_ScreenBase
 				uicSoundBox.eventReceiver = goThis;
 				// A missing key reads as 1. Any stored value other than C_BOOL_FALSE counts as on
 				// and is rewritten as C_BOOL_TRUE.
-				if (PlayerPrefs.GetInt("CfgSound", 1) == (int)EN_CONST.C_BOOL_FALSE)
+				if (PlayerPrefs.GetInt("CfgSound", (int)EN_CONST.C_BOOL_TRUE) == (int)EN_CONST.C_BOOL_FALSE)
 				{
 					uicSoundBox.isChecked = false;
 					PlayerPrefs.SetInt("CfgSound", (int)EN_CONST.C_BOOL_FALSE);
@@ -88,7 +88,7 @@ public class GUI_Option: GUI_ScreenBase
 			{
 				uicBloodBox = goArrCb[i];
 				uicBloodBox.eventReceiver = goThis;
-				if (PlayerPrefs.GetInt("CfgBlood", 1) == (int)EN_CONST.C_BOOL_FALSE)
+				if (PlayerPrefs.GetInt("CfgBlood", (int)EN_CONST.C_BOOL_TRUE) == (int)EN_CONST.C_BOOL_FALSE)
 				{
 					uicBloodBox.isChecked = false;
 					PlayerPrefs.SetInt("CfgBlood", (int)EN_CONST.C_BOOL_FALSE);

@@ -71,13 +71,13 @@ public class LANROREX_Particle : MonoBehaviour
 		tgoParticlesBlood = new GameObject[3];
 		tgoParticlesNoBlood = new GameObject[3];
 		
-		int iImpactBlood0Rank = 1;
-		int iImpactBlood1Rank = 2;
-		int iExplosionBloodRank = 12;
+		int iImpactBlood0Rank = (int)eParticles.ImpactBlood0;
+		int iImpactBlood1Rank = (int)eParticles.ImpactBlood1;
+		int iExplosionBloodRank = (int)eParticles.ExplosionBlood;
 		
-		int iNoHImpactBlood0Rank = 32;
-		int iNoHImpactBlood1Rank = 33;
-		int iNoHExplosionBloodRank = 34;
+		int iNoHImpactBlood0Rank = (int)eParticles.ImpactNoBlood0;
+		int iNoHImpactBlood1Rank = (int)eParticles.ImpactNoBlood1;
+		int iNoHExplosionBloodRank = (int)eParticles.ExplosionNoBlood;
 		
 		tgoParticlesBlood[0] = goParticles[iImpactBlood0Rank];
 		tgoParticlesBlood[1] = goParticles[iImpactBlood1Rank];
@@ -88,14 +88,14 @@ public class LANROREX_Particle : MonoBehaviour
 		tgoParticlesNoBlood[2] = goParticles[iNoHExplosionBloodRank];
 			
 		// 0 = sans / 1 = avec
-		DisableBlood(PlayerPrefs.GetInt("CfgBlood",1)==0);
+		DisableBlood(PlayerPrefs.GetInt("CfgBlood",(int)EN_CONST.C_BOOL_TRUE)==(int)EN_CONST.C_BOOL_FALSE);
 	}
 	
 	public void DisableBlood(bool _bDisable)
 	{
-		int iImpactBlood0Rank = 1;
-		int iImpactBlood1Rank = 2;
-		int iExplosionBloodRank = 12;
+		int iImpactBlood0Rank = (int)eParticles.ImpactBlood0;
+		int iImpactBlood1Rank = (int)eParticles.ImpactBlood1;
+		int iExplosionBloodRank = (int)eParticles.ExplosionBlood;
 		
 		if(_bDisable)
 		{

@@ -109,8 +109,8 @@ public class LANROREX_RespawnManager : MonoBehaviour
 	private void DoRespawn()
 	{
 		trsfCurTransform.position = scrptCheckpointManager.GetCheckpointPosition();
-		// Value 0 of the particle enum means no respawn effect.
-		if(eParticleRespawn != 0)
+		// Empty means no respawn effect.
+		if(eParticleRespawn != LANROREX_Particle.eParticles.Empty)
 		lanrorexParticle.CreateParticle(eParticleRespawn, trsfCurTransform.position);
 		if(scrptSound != null)
 			scrptSound.PlaySound(sSoundRespawn);

@@ -21,7 +21,7 @@ public class LANROREX_Sound : MonoBehaviour
 			 hshTableSounds.Add(acSounds[i].name, acSounds[i]);
 		}
 		// The setting defaults to 1, so sound is on unless it was saved as 0.
-		DisableSound(PlayerPrefs.GetInt("CfgSound", 1) == 0);
+		DisableSound(PlayerPrefs.GetInt("CfgSound", (int)EN_CONST.C_BOOL_TRUE) == (int)EN_CONST.C_BOOL_FALSE);
 	}
 	
 	public AudioClip GetSoundByName(string _sSoundName)

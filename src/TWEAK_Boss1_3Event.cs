@@ -226,14 +226,14 @@ public class TWEAK_Boss1_3Event : TWEAK_BossEvent
     {
         if (scrptWeapon3 != null)
         {
-            scrptWeapon3.FireOnce(20);
+            scrptWeapon3.FireOnce(AI_Bullet.L_BULLET_ENEMY);
         }
     }
     public void Shoot1R()
     {
         if (scrptWeapon4 != null)
         {
-            scrptWeapon4.FireOnce(20);
+            scrptWeapon4.FireOnce(AI_Bullet.L_BULLET_ENEMY);
         }
     }
     /// <summary>
@@ -243,28 +243,28 @@ public class TWEAK_Boss1_3Event : TWEAK_BossEvent
     {
         if (scrptWeapon1 != null)
         {
-            scrptWeapon1.FireOnce(20);
+            scrptWeapon1.FireOnce(AI_Bullet.L_BULLET_ENEMY);
         }
     }
     public void Shoot2R()
     {
         if (scrptWeapon2 != null)
         {
-            scrptWeapon2.FireOnce(20);
+            scrptWeapon2.FireOnce(AI_Bullet.L_BULLET_ENEMY);
         }
     }
     public void Shoot3L()
     {
         if (scrptWeapon5 != null)
         {
-            scrptWeapon5.FireOnce(20);
+            scrptWeapon5.FireOnce(AI_Bullet.L_BULLET_ENEMY);
         }
     }
     public void Shoot3R()
     {
         if (scrptWeapon6 != null)
         {
-            scrptWeapon6.FireOnce(20);
+            scrptWeapon6.FireOnce(AI_Bullet.L_BULLET_ENEMY);
         }
     }
     
@@ -280,7 +280,7 @@ public class TWEAK_Boss1_3Event : TWEAK_BossEvent
 			AI_Weapon scrptTmp = scrptWeapons[Random.Range(0, 6)];
 			if (scrptTmp != null)
 			{
-				scrptTmp.FireOnce(20);
+				scrptTmp.FireOnce(AI_Bullet.L_BULLET_ENEMY);
 			}
 		}
 	}

@@ -62,7 +62,7 @@ static class Fight
 	}
 
 	/// <summary>The shots in flight of that name (all bullets when null) and layer.</summary>
-	public static List<GameObject> Shots(string _sName = null, int _iLayer = 20)
+	public static List<GameObject> Shots(string _sName = null, int _iLayer = AI_Bullet.L_BULLET_ENEMY)
 	{
 		return Engine.SceneObjects().Where(g => g.activeInHierarchy && g.layer == _iLayer && g.GetComponent<AI_Bullet>() != null
 			&& g.GetComponent<Renderer>().enabled && (_sName == null || g.name.StartsWith(_sName))).ToList();
@@ -262,7 +262,7 @@ public class EnemyTests
 		float fFarthest = 0f;
 		Assert.True(Play.Until(() =>
 		{
-			List<GameObject> lShots = Fight.Shots(null, 19);
+			List<GameObject> lShots = Fight.Shots(null, AI_Bullet.L_BULLET_PLAYER);
 			foreach (GameObject go in lShots) fFarthest = Mathf.Min(fFarthest, go.transform.position.x);
 			return lShots.Count == 0;
 		}, 1f), "the shot flies on");
