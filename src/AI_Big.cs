@@ -24,7 +24,7 @@ public class AI_Big : AI_Ennemy
 
     void Update()
     {
-        if (iabdCharacter.CurrentState != AI_States.RunningAwayState)
+        if (iabdCharacter.CurrentState != AI_States.DeadState)
         {
             // On lance la méthode de l'état courant
             StateMethod();
@@ -56,9 +56,9 @@ public class AI_Big : AI_Ennemy
     {
         // Looking at its own position with z set to zero turns it toward the z=0 plane, and it
         // stops once within 0.5 of it.
-        Vector3 v3_b = trsf.position;
-        v3_b.z = 0;
-        trsf.LookAt(v3_b);
+        Vector3 dirOfTravel = trsf.position;
+        dirOfTravel.z = 0;
+        trsf.LookAt(dirOfTravel);
         ControlMove(v3DirectionWalk);
 
         if (Mathf.Abs(trsf.position.z) < 0.5f)

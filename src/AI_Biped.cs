@@ -16,10 +16,10 @@ public delegate void BipedDead (AI_Biped _biped);
 /// </summary>
 public class AI_Biped : AI_GameElement
 {
-    // Same numbers as LANROREX_BipedState. For the controllers, the wall grab is the roll and the special state the melee.
+    // Same numbers as LANROREX_BipedState.
     public enum eState { Idle, Walk, Run, Jump, Crouch, Roll, Climb, Air, WalkLowered, Dead, Hit, CAC }
     public const int STATE_STAND = (int)eState.Idle, STATE_WALK = (int)eState.Walk, STATE_RUN = (int)eState.Run, STATE_JUMP = (int)eState.Jump,
-        STATE_CROUCH = (int)eState.Crouch, STATE_CROUCH_MOVE = (int)eState.WalkLowered, STATE_WALL_GRAB = (int)eState.Roll, STATE_SPECIAL = (int)eState.CAC;
+        STATE_CROUCH = (int)eState.Crouch, STATE_CROUCH_MOVE = (int)eState.WalkLowered, STATE_ROLL = (int)eState.Roll, STATE_CAC = (int)eState.CAC;
     private FState StateMethod;
     public Transform trShoulders;
     public Transform trPointToGroundCenter;

@@ -35,13 +35,13 @@ public class AI_BipedController : MonoBehaviour
         // not turn or move the character.
         if (_direction.x > 0.01f)
         {
-            // A wall-grabbing character keeps its facing, so pushing away from the wall does not
+            // A rolling character keeps its facing, so pushing the other way does not
             // flip it.
-            if(!iabdCharacter.IsFaceToFront && iCurrentState != AI_Biped.STATE_WALL_GRAB )
+            if(!iabdCharacter.IsFaceToFront && iCurrentState != AI_Biped.STATE_ROLL )
             {
                 iabdCharacter.TurnBack();
             }
-            if (iCurrentState != AI_Biped.STATE_CROUCH && iCurrentState != AI_Biped.STATE_CROUCH_MOVE && iCurrentState != AI_Biped.STATE_WALL_GRAB)
+            if (iCurrentState != AI_Biped.STATE_CROUCH && iCurrentState != AI_Biped.STATE_CROUCH_MOVE && iCurrentState != AI_Biped.STATE_ROLL)
             {
                 
                 // Input magnitude picks the gait: up to 0.75 walks, from 0.75 up runs, for example
@@ -59,18 +59,18 @@ public class AI_BipedController : MonoBehaviour
             }
             else
             {
-                // Crouched or wall-grabbing characters only shuffle; here wall grab also drops
+                // Crouched or rolling characters only shuffle; here a roll also drops
                 // into crouch move.
                 iabdCharacter.ChangeState(AI_Biped.STATE_CROUCH_MOVE);
             }
         }
         else if(_direction.x < -0.01f)
         {
-            if (iabdCharacter.IsFaceToFront && iCurrentState != AI_Biped.STATE_WALL_GRAB)
+            if (iabdCharacter.IsFaceToFront && iCurrentState != AI_Biped.STATE_ROLL)
             {
                 iabdCharacter.TurnBack();
             }
-            if (iCurrentState != AI_Biped.STATE_CROUCH && iCurrentState != AI_Biped.STATE_CROUCH_MOVE && iCurrentState != AI_Biped.STATE_WALL_GRAB)
+            if (iCurrentState != AI_Biped.STATE_CROUCH && iCurrentState != AI_Biped.STATE_CROUCH_MOVE && iCurrentState != AI_Biped.STATE_ROLL)
             {
                 if (_direction.x > -0.75f)
                 {
@@ -107,9 +107,9 @@ public class AI_BipedController : MonoBehaviour
 		{
 			iabdCharacter.ChangeState(AI_Biped.STATE_CROUCH);
 		}
-        else if (iCurrentState == AI_Biped.STATE_WALL_GRAB)
+        else if (iCurrentState == AI_Biped.STATE_ROLL)
         {
-            // Leaving a wall grab falls back to crouch when there is no headroom to stand.
+            // Leaving a roll falls back to crouch when there is no headroom to stand.
             if (iabdCharacter.CanStandUp())
             {
                 iabdCharacter.ChangeState(AI_Biped.STATE_STAND);
@@ -130,7 +130,7 @@ public class AI_BipedController : MonoBehaviour
 	protected void ControlCrouch()
 	{
 		int iCurrentState = iabdCharacter.CurrentState;
-		if(iCurrentState == AI_Biped.STATE_STAND || iCurrentState == AI_Biped.STATE_WALK || iCurrentState == AI_Biped.STATE_SPECIAL || iCurrentState == AI_Biped.STATE_WALL_GRAB)
+		if(iCurrentState == AI_Biped.STATE_STAND || iCurrentState == AI_Biped.STATE_WALK || iCurrentState == AI_Biped.STATE_CAC || iCurrentState == AI_Biped.STATE_ROLL)
 		{
             // Always true inside this branch, since crouch move is not among the states tested
             // above.
@@ -141,11 +141,11 @@ public class AI_BipedController : MonoBehaviour
         }
         else if(iCurrentState == AI_Biped.STATE_RUN)
         {
-            // Crouching while running only becomes a wall grab when the last direction held is
+            // Crouching while running only becomes a roll when the last direction held is
             // strong, above 0.8; v3LastDirection is written by subclasses.
             if (Mathf.Abs(v3LastDirection.x) > 0.8f)
             {
-                iabdCharacter.ChangeState(AI_Biped.STATE_WALL_GRAB);
+                iabdCharacter.ChangeState(AI_Biped.STATE_ROLL);
             }
         }
 	}
@@ -157,7 +157,7 @@ public class AI_BipedController : MonoBehaviour
 		int iCurrentState = iabdCharacter.CurrentState;
 		// Returns true only when the character actually stood up, so callers can tell a blocked
 		// stand-up from a done one.
-		if(iCurrentState == AI_Biped.STATE_CROUCH || iCurrentState == AI_Biped.STATE_CROUCH_MOVE  || iCurrentState == AI_Biped.STATE_WALL_GRAB)
+		if(iCurrentState == AI_Biped.STATE_CROUCH || iCurrentState == AI_Biped.STATE_CROUCH_MOVE  || iCurrentState == AI_Biped.STATE_ROLL)
 		{
 			if(iabdCharacter.CanStandUp())
 		    {
@@ -173,13 +173,13 @@ public class AI_BipedController : MonoBehaviour
 	protected void ControlAction()
 	{
 		int iCurrentState = iabdCharacter.CurrentState;
-		// While crouched, the action input grabs instead of jumping; during a grab it is ignored.
+		// While crouched, the action input rolls instead of jumping; during a roll it is ignored.
 		if(iCurrentState == AI_Biped.STATE_CROUCH || iCurrentState == AI_Biped.STATE_CROUCH_MOVE)
 		{
-            iabdCharacter.ChangeState(AI_Biped.STATE_WALL_GRAB);
+            iabdCharacter.ChangeState(AI_Biped.STATE_ROLL);
             return;
 		}
-        else if(iCurrentState == AI_Biped.STATE_WALL_GRAB)
+        else if(iCurrentState == AI_Biped.STATE_ROLL)
         {
             return;
         }

@@ -4,5 +4,5 @@
 public class AI_States
 {
 	// AI_Big stops running its AI once its biped is in this state: the death.
-	public const int RunningAwayState = LANROREX_BipedState.DEAD;
+	public const int DeadState = LANROREX_BipedState.DEAD;
 }

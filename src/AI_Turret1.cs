@@ -32,7 +32,7 @@ public class AI_Turret1 : AI_GameElement
 	public LANROREX_Particle.eParticles eParticuleDie = LANROREX_Particle.eParticles.Empty;
 	public LANROREX_Particle.eParticles eParticuleTakeDamage = LANROREX_Particle.eParticles.Empty;
 	
-	private int 			iLayerMask;
+	private int 			iBulletLayer;
 	private int				iPlayerLayerMask;
 	private int				iEnvironmentLayerMask;
 	private int 			iCheckingLayermask;
@@ -52,8 +52,8 @@ public class AI_Turret1 : AI_GameElement
 			trsfPlacer = transform;
 		}
 		
-		iLayerMask				= LayerMask.NameToLayer("BulletEnemy");
-		// Masks are bit flags (1 << layer), while iLayerMask holds a raw layer index handed to the
+		iBulletLayer				= LayerMask.NameToLayer("BulletEnemy");
+		// Masks are bit flags (1 << layer), while iBulletLayer holds a raw layer index handed to the
 		// weapon for its bullets.
 		iPlayerLayerMask		= 1 << LayerMask.NameToLayer("Player");;
         iEnvironmentLayerMask	= 1 << LayerMask.NameToLayer("Environment");;
@@ -124,7 +124,7 @@ public class AI_Turret1 : AI_GameElement
 		
 		// Switching to idle, with the fire request and the target dropped, stops following and
 		// firing while the turret is dead; it takes the next target entering once back.
-		scrptWeapon.Fire(false, iLayerMask, true);
+		scrptWeapon.Fire(false, iBulletLayer, true);
 		trsfTarget = null;
 		StateMethod = EnterIdle;
 		StateMethod();
@@ -226,7 +226,7 @@ public class AI_Turret1 : AI_GameElement
 			fSpottedTime = fSpotTime;
 			
 			// Leaving the trigger stops the weapon firing.
-			scrptWeapon.Fire(false, iLayerMask, true);
+			scrptWeapon.Fire(false, iBulletLayer, true);
 			
 			StateMethod = EnterIdle;
 		}
@@ -284,7 +284,7 @@ public class AI_Turret1 : AI_GameElement
 		Debug.Log("SHOOT");
 		
 		StateMethod = Fire;
-		scrptWeapon.Fire(true, iLayerMask, true);
+		scrptWeapon.Fire(true, iBulletLayer, true);
 		StateMethod();
 	}
 
@@ -295,7 +295,7 @@ public class AI_Turret1 : AI_GameElement
 		if(trsfTarget == null)
 		{
 			Debug.Log("FIRE");
-			scrptWeapon.Fire(false, iLayerMask, true);
+			scrptWeapon.Fire(false, iBulletLayer, true);
 		}
 		else
 		{

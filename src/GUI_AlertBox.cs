@@ -52,8 +52,8 @@ public class GUI_AlertBox : GUI_ScreenBase {
 		GameObject[] allButton = GameObject.FindGameObjectsWithTag("button");
 		for (int i = 0; i < allButton.Length; i++) {
 			UIButtonMessage[] arrayMessage = allButton[i].GetComponents<UIButtonMessage>();
-			for (int curflux = 0; curflux < arrayMessage.Length; curflux++) {
-				arrayMessage[curflux].target = curGO;
+			for (int j = 0; j < arrayMessage.Length; j++) {
+				arrayMessage[j].target = curGO;
 			}
 		}
 	}

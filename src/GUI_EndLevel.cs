@@ -3,7 +3,7 @@ using System;
 
 /// <summary>
 /// Results screen shown at the end of a level. init must run before setupLabel and Show, because
-/// Show reads lanrorexState from init and the labels from setupLabel.
+/// Show reads lanrorexStat from init and the labels from setupLabel.
 /// </summary>
 public class GUI_EndLevel : GUI_ScreenBase
 {
@@ -22,7 +22,7 @@ public class GUI_EndLevel : GUI_ScreenBase
 
     private GUI_AlertBox guiAlert;
 
-    private LANROREX_StatManager lanrorexState;
+    private LANROREX_StatManager lanrorexStat;
     private LANROREX_DataLevel dataLvl;
 	
 	// Use this for initialization
@@ -85,7 +85,7 @@ public class GUI_EndLevel : GUI_ScreenBase
 
         //OnKeyMethod
         LANROREX_VariableStore gVar = LANROREX_StaticFunctions.GetVariableStore();
-        lanrorexState = gVar.scrptStat;
+        lanrorexStat = gVar.scrptStat;
     }
 
     public void setAlertBox(ref GUI_AlertBox _guiAlert)
@@ -132,9 +132,9 @@ public class GUI_EndLevel : GUI_ScreenBase
         gVar.scrptCamera.StopChake();
 
         //Show values
-        uiLabelTime.text    = string.Empty + formatSecond(lanrorexState.GetLevelTime()) + string.Empty;
-        uiLabelKill.text    = string.Empty + lanrorexState.GetEnemiesKilledNumber() + string.Empty;
-        uiLabelSecret.text  = string.Empty + lanrorexState.GetSecretsNumber() + "/" + lanrorexState.GetSecretsTotal();
+        uiLabelTime.text    = string.Empty + formatSecond(lanrorexStat.GetLevelTime()) + string.Empty;
+        uiLabelKill.text    = string.Empty + lanrorexStat.GetEnemiesKilledNumber() + string.Empty;
+        uiLabelSecret.text  = string.Empty + lanrorexStat.GetSecretsNumber() + "/" + lanrorexStat.GetSecretsTotal();
 
         //Show
         this.goConcreteGui.transform.localScale = Vector3.one;

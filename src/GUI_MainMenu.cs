@@ -27,8 +27,8 @@ public class GUI_MainMenu: GUI_ScreenBase
         GameObject goThis = this.gameObject;
 		
 		twOpeningTween = null;
-        TweenScale[] twLvlHubScale = goConcreteGui.GetComponents<TweenScale>();
-		foreach (TweenScale twScale in twLvlHubScale)
+        TweenScale[] twMainMenuScale = goConcreteGui.GetComponents<TweenScale>();
+		foreach (TweenScale twScale in twMainMenuScale)
 		{
 			if (twScale.tweenGroup == (int)EN_UI_TWEEN_IDS.TW_MAINMENU_CLOSE)
 			{

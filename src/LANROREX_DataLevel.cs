@@ -49,15 +49,15 @@ public class LANROREX_DataLevel : MonoBehaviour {
 	private void ForceAllLevelsActive() {
 		Debug.Log ("FORCE LEVELS ACTIVE");
 		const string profil = "dev";
-		foreach(Level achievement in Levels) {
-			PlayerPrefs.SetInt(profil + "Level" + achievement.Name, 1);
+		foreach(Level level in Levels) {
+			PlayerPrefs.SetInt(profil + "Level" + level.Name, 1);
 		}
 	}
 	private void ForceAllLevelsNotActive() {
 		Debug.Log ("FORCE LEVELS NOT ACTIVE");
 		const string profil = "dev";
-		foreach(Level achievement in Levels) {
-			PlayerPrefs.SetInt(profil + "Level" + achievement.Name, 0);
+		foreach(Level level in Levels) {
+			PlayerPrefs.SetInt(profil + "Level" + level.Name, 0);
 		}
 	}
 	private Level GetLevelByName(string _levelName) {

@@ -26,7 +26,7 @@ public class LANROREX_MusicManager: MonoBehaviour
 	private string sNextClipToPlay;
 	private float fFadeOutDuration;
 	private float fFadeinDuration;
-	private bool bFadeInBool;
+	private bool bFadeInLoop;
 	
 	private float fFadeOutVolume;
 	
@@ -107,7 +107,7 @@ public class LANROREX_MusicManager: MonoBehaviour
 			// Fade In specified, or a fade out first, which starts the fade in (at once with no
 			// fade in duration) once the old music is silent
 			fVolume = _fVolume;
-			bFadeInBool = _bLoop;
+			bFadeInLoop = _bLoop;
 			fFadeinDuration = _fFadeInDuration;
 			sNextClipToPlay = _sMusicName;
 			if(_fFadeOutDuration == 0.0f)
@@ -241,7 +241,7 @@ public class LANROREX_MusicManager: MonoBehaviour
 		// Change current audio source clip
 		asCurrentAudioSource.clip = hshTableMusics[sNextClipToPlay] as AudioClip;
 		asCurrentAudioSource.volume = 0.0f;
-		asCurrentAudioSource.loop = bFadeInBool;
+		asCurrentAudioSource.loop = bFadeInLoop;
 		asCurrentAudioSource.Play();
 		
 		// Clear next music to play cache

@@ -15,7 +15,7 @@ public class TWEAK_CameraFog : MonoBehaviour
 	private float fOldDistance;
 	private Color cNewColor;
 	private float fNewDistance;
-	private float i;
+	private float fCurrentTime;
 	
     void OnTriggerEnter(Collider other)
     {
@@ -23,7 +23,7 @@ public class TWEAK_CameraFog : MonoBehaviour
 		{
 			cOldColor = RenderSettings.fogColor;
 			fOldDistance = RenderSettings.fogEndDistance;
-			i = 0;
+			fCurrentTime = 0;
 			changeFog = true;
 		}
 		else
@@ -39,12 +39,12 @@ public class TWEAK_CameraFog : MonoBehaviour
 		{
 			// Each entry blends anew from the fog it finds; Lerp clamps past 1, where the blend ends
 			// and the fog is left to later changes. At speed 0.5 the blend takes 2 seconds.
-			i += Time.deltaTime;
-			cNewColor = Color.Lerp(cOldColor, cFogColor, i * fInterpolateSpeed);
-			fNewDistance = Mathf.Lerp(fOldDistance, fFogEndDistance, i * fInterpolateSpeed); 
+			fCurrentTime += Time.deltaTime;
+			cNewColor = Color.Lerp(cOldColor, cFogColor, fCurrentTime * fInterpolateSpeed);
+			fNewDistance = Mathf.Lerp(fOldDistance, fFogEndDistance, fCurrentTime * fInterpolateSpeed); 
 			RenderSettings.fogColor = cNewColor;
        		RenderSettings.fogEndDistance = fNewDistance;
-			if (i * fInterpolateSpeed >= 1)
+			if (fCurrentTime * fInterpolateSpeed >= 1)
 				changeFog = false;
 		}	
 	}

@@ -4,13 +4,13 @@ public class TWEAK_PlayerSphereDetection : MonoBehaviour
 {
 	public AI_Biped aiPlayer;
 	
-	int iEnnemyLayerMask;
+	int iEnnemyLayer;
 	
 	void Awake()
 	{
 		// This holds a layer index, not a bit mask, so it is compared directly with
 		// gameObject.layer.
-		iEnnemyLayerMask = LayerMask.NameToLayer("Enemy");
+		iEnnemyLayer = LayerMask.NameToLayer("Enemy");
 	}
 	
 	
@@ -20,7 +20,7 @@ public class TWEAK_PlayerSphereDetection : MonoBehaviour
 
 		// Only objects on the Enemy layer that are tagged "Troop" are added to or removed from the
 		// player's targetable enemies.
-		if ( _other.gameObject.layer == iEnnemyLayerMask && _other.gameObject.tag == "Troop" )
+		if ( _other.gameObject.layer == iEnnemyLayer && _other.gameObject.tag == "Troop" )
 		{
 			// Get the ennemy's AI
 			AI_Biped ennemy = _other.gameObject.GetComponent<AI_Biped>();
@@ -30,7 +30,7 @@ public class TWEAK_PlayerSphereDetection : MonoBehaviour
 	
 	void OnTriggerExit( Collider _other )
 	{
-		if ( _other.gameObject.layer == iEnnemyLayerMask && _other.gameObject.tag == "Troop" )
+		if ( _other.gameObject.layer == iEnnemyLayer && _other.gameObject.tag == "Troop" )
 		{
 			AI_Biped ennemy = _other.gameObject.GetComponent<AI_Biped>();
 			aiPlayer.RemoveTargetableEnnemy( ennemy );

@@ -106,14 +106,14 @@ public class TWEAK_Sound : MonoBehaviour
 		{					
 			int iNbMaxClipsRandom = 1;
 	
-			bool bB = true;
-			while (bB)
+			bool bSearching = true;
+			while (bSearching)
 			{
 				// Counts the registered variants. If prefix1 to prefix3 exist, the loop stops with
 				// iNbMaxClipsRandom set to 4.
 				if ( !hshAudioSources.ContainsKey( _sSoundPrefix + iNbMaxClipsRandom ) )
 				{
-					bB = false;
+					bSearching = false;
 					break;
 				}
 				
