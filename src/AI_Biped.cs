@@ -1200,8 +1200,7 @@ public class AI_Biped : AI_GameElement
         RaycastHit hit;
         if (Physics.Raycast (trPointToGroundBack.position, -Vector3.up, out hit, 0.15f, iLayerMask)) {
             Vector3 v3Normale = new Vector3 (hit.normal.y, -hit.normal.x, 0);
-            Vector3 v3Determination = v3Normale * trsf.forward.x;
-            v3MoveDirection = v3Determination;
+            v3MoveDirection = v3Normale * trsf.forward.x;
             return true;
         }
         if (Physics.Raycast (trPointToGroundFront.position, -Vector3.up, 0.7f, iLayerMask)) {

@@ -16,7 +16,7 @@ public class GUI_SkyBoxRandom: MonoBehaviour
 		else if (nb > 1)
 		{
 			// Integer Random.Range excludes the upper bound, so nb=3 gives 0, 1 or 2.
-			int rnd = Mathf.FloorToInt((float)Random.Range(0, nb));
+			int rnd = Mathf.FloorToInt(Random.Range(0, nb));
 			RenderSettings.skybox = matSkyBoxList[rnd];
 		}
 	}

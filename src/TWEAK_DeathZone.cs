@@ -13,7 +13,7 @@ public class TWEAK_DeathZone : MonoBehaviour
 		if ( _other.tag == "Player" )
 		{
 			// Get the player's AI
-			AI_Biped player = LANROREX_StaticFunctions.GetVariableStore().scrptPlayer as AI_Biped;
+			AI_Biped player = LANROREX_StaticFunctions.GetVariableStore().scrptPlayer;
 			player.GetComponent<LANROREX_HeroLifeHandler>().Die();
 		}
 	}

@@ -41,7 +41,7 @@ public class TWEAK_Spawner : MonoBehaviour
 		iCurNbInstanceClone++;
 		fCurTimeBetweenSpawn = fTimeBetweenSpawn;
 		
-		AI_GameElement goObj = scrptPoolManager.GetObject( eEnumObjects ) as AI_GameElement;
+		AI_GameElement goObj = scrptPoolManager.GetObject( eEnumObjects );
 		goObj.transform.position = transform.position;
 		goObj.transform.rotation = transform.rotation;
 		goObj.gameObject.SetActiveRecursively( true );

@@ -229,7 +229,7 @@ public class PlayerTests
 		Assert.True(Pos.x > x + 1f);
 	}
 
-	/// <summary>Issue 8: the level finished, then the hub reopened.</summary>
+	/// <summary>The level finished, then the hub reopened.</summary>
 	[Fact]
 	public void EndOfLevelShowsTheScoresSavesAndNextLoadsTheNextLevel()
 	{
